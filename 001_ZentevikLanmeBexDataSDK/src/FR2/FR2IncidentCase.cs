@@ -3,7 +3,6 @@ using System.IO;
 
 using Zentevik.LanmeBex.DataSDK.Common;
 using Zentevik.LanmeBex.DataSDK.Impl;
-using Zentevik.LanmeBex.DataSDK.Prestige;
 
 namespace Zentevik.LanmeBex.DataSDK.FR2
 {

@@ -104,7 +104,7 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 					{
 						// Samples are narrowed to short, so values outside the 16-bit range wrap
 						// around.
-						byte[] cur_sample_bytes = BigEndian.GetBytes( (short)data[i]);
+						byte[] cur_sample_bytes = Common.BigEndian.GetBytes( (short)data[i]);
 						bytes[ 2*i] = cur_sample_bytes[0]; 
 						bytes[ 2*i+1] = cur_sample_bytes[1];
 					}

@@ -128,16 +128,16 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
             try
             {
                 // Device Performance Test (DPT) files are for Zentevik' internal testing and development use.
-                HS1ECGDataSegment ecgSeg = new HS1ECGDataSegment(this, (uint)coll.Count + 1);
+                HS1ECGDataSegment ecgSeg = new HS1ECGDataSegment(this, coll.Count + 1);
                 coll.Add(ecgSeg);
 
                 // The unfiltered ECG, CMC and Z segments are added only in research mode.
                 if (InternalApi.ResearchMode)
                 {
-                    HS1UnfilteredECGDataSegment ecgUnfiltered = new HS1UnfilteredECGDataSegment(ecgSeg, (uint)coll.Count + 1);
+                    HS1UnfilteredECGDataSegment ecgUnfiltered = new HS1UnfilteredECGDataSegment(ecgSeg, coll.Count + 1);
                     coll.Add(ecgUnfiltered);
 
-                    HS1CMCDataSegment cmcSeg = new HS1CMCDataSegment(this, (uint)coll.Count + 1);
+                    HS1CMCDataSegment cmcSeg = new HS1CMCDataSegment(this, coll.Count + 1);
                     coll.Add(cmcSeg);
 
                     String ecg_file = GetDataFilename("d07");
@@ -170,7 +170,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                                 // range.
                                 if (changeTime > nextStart)
                                 {
-                                    HS1ZDataSegment zSeg = new HS1ZDataSegment(this, (uint)coll.Count + 1,
+                                    HS1ZDataSegment zSeg = new HS1ZDataSegment(this, coll.Count + 1,
                                         nextStart, changeTime, range);
                                     coll.Add(zSeg);
                                     // The next segment starts 430 ms after the change. For
@@ -187,7 +187,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                             if (nextStart < stopTime)
                             {
                                 // Remaining time. OK if it has 0 length
-                                HS1ZDataSegment zSeg = new HS1ZDataSegment(this, (uint)coll.Count + 1,
+                                HS1ZDataSegment zSeg = new HS1ZDataSegment(this, coll.Count + 1,
                                     nextStart, stopTime, range);
                                 coll.Add(zSeg);
                             }
@@ -338,16 +338,16 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
             try
             {
                 // Device Performance Test (DPT) files are for Zentevik' internal testing and development use.
-                HS1ECGDataSegmentCod ecgSeg = new HS1ECGDataSegmentCod(this, (uint)coll.Count + 1);
+                HS1ECGDataSegmentCod ecgSeg = new HS1ECGDataSegmentCod(this, coll.Count + 1);
                 coll.Add(ecgSeg);
 
                 // The unfiltered ECG, CMC and Z segments are added only in research mode.
                 if (InternalApi.ResearchMode)
                 {
-                    HS1UnfilteredECGDataSegmentCod ecgUnfiltered = new HS1UnfilteredECGDataSegmentCod(ecgSeg, (uint)coll.Count + 1);
+                    HS1UnfilteredECGDataSegmentCod ecgUnfiltered = new HS1UnfilteredECGDataSegmentCod(ecgSeg, coll.Count + 1);
                     coll.Add(ecgUnfiltered);
                     
-                    HS1CMCDataSegmentCod cmcSeg = new HS1CMCDataSegmentCod(this, (uint)coll.Count + 1);
+                    HS1CMCDataSegmentCod cmcSeg = new HS1CMCDataSegmentCod(this, coll.Count + 1);
                     coll.Add(cmcSeg);
 
                     String ecg_file = GetDataFilename("d07");
@@ -373,7 +373,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                                 int changeTime = rcEvt.Milliseconds;
                                 if (changeTime > nextStart)
                                 {
-                                    HS1ZDataSegmentCod zSeg = new HS1ZDataSegmentCod(this, (uint)coll.Count + 1,
+                                    HS1ZDataSegmentCod zSeg = new HS1ZDataSegmentCod(this, coll.Count + 1,
                                         nextStart, changeTime, range);
                                     coll.Add(zSeg);
                                     // The next segment starts 430 ms after a range change. For
@@ -388,7 +388,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                             if (nextStart < stopTime)
                             {
                                 // Remaining time. OK if it has 0 length
-                                HS1ZDataSegmentCod zSeg = new HS1ZDataSegmentCod(this, (uint)coll.Count + 1,
+                                HS1ZDataSegmentCod zSeg = new HS1ZDataSegmentCod(this, coll.Count + 1,
                                     nextStart, stopTime, range);
                                 coll.Add(zSeg);
                             }

@@ -1,5 +1,4 @@
 using System;
-using Zentevik.LanmeBex.Monitor;
 
 namespace Zentevik.LanmeBex.DataSDK.Impl
 {

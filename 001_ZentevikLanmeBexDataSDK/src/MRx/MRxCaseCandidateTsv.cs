@@ -95,7 +95,7 @@ namespace Zentevik.LanmeBex.DataSDK.MRx
         {
             string path = Path.GetDirectoryName(pathname);
             string file = Path.GetFileName(pathname);
-            return CreateInstance(path, file, CaseLoader.MRxTsvCaseLoader);
+            return CreateInstance(path, file, Zentevik.LanmeBex.DataSDK.CaseLoader.MRxTsvCaseLoader);
         }
 
         #endregion // Public API

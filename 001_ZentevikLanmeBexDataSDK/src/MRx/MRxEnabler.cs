@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using Zentevik.LanmeBex.DataSDK;
 using Zentevik.LanmeBex.DataSDK.Impl;
 using Zentevik.LanmeBex.DataSDK.ErXmlDevice;

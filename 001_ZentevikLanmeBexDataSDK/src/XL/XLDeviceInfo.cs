@@ -2,7 +2,6 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 {
 	using System;
 
-	using Zentevik.LanmeBex.DataSDK.Data;
 
 	/// <summary>
 	/// Static class of XL device information infomation.

@@ -4,7 +4,6 @@ namespace Zentevik.LanmeBex.DataSDK.XL
     using System.IO;
 
     using Zentevik.LanmeBex.DataSDK.Common;
-    using Zentevik.LanmeBex.DataSDK.Data;
     using Zentevik.LanmeBex.DataSDK.Impl;
     using Zentevik.LanmeBex.DataSDK.SCPLite;
 

@@ -5,7 +5,6 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 	using System.Collections.Generic;
 	using System.Text;
 	using Zentevik.LanmeBex.DataSDK.Common;
-	using Zentevik.LanmeBex.DataSDK.Data;
 	using Zentevik.LanmeBex.DataSDK.Impl;
 	using Zentevik.LanmeBex.DataSDK.SCPLite;
 

@@ -1,7 +1,6 @@
 namespace Zentevik.LanmeBex.DataSDK.XL
 {
 	using Zentevik.LanmeBex.DataSDK.Common;
-	using Zentevik.LanmeBex.DataSDK.Data;
 	using Zentevik.LanmeBex.DataSDK.Impl;
 	using Zentevik.LanmeBex.DataSDK.SCPLite;
 

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public class AudioDataSegmentCollection : List<object>
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public class CaseCandidateCollection : List<ICaseCandidate>
+	{
+		public void Add(CaseCandidateCollection other) { throw new NotImplementedYetException(); }
+	}
+}

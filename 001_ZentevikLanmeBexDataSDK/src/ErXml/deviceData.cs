@@ -1,0 +1,8 @@
+namespace Zentevik.LanmeBex.DataSDK.ErXml
+{
+	public class deviceData
+	{
+		public deviceDataDeviceInfo deviceInfo;
+		public deviceDataUse use;
+	}
+}

@@ -1,0 +1,7 @@
+namespace Zentevik.LanmeBex.DataSDK.ErXml
+{
+	public class deviceDataDeviceInfo
+	{
+		public string deviceName;
+	}
+}

@@ -1,0 +1,6 @@
+namespace Zentevik.LanmeBex.DataSDK.ErXml
+{
+	public class waveFormListWaveForm
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace Zentevik.LanmeBex.DataSDK.HS1
+{
+	public class FRxaDevice : HS1BaseDevice
+	{
+	}
+}

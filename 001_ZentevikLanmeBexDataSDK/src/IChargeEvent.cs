@@ -1,0 +1,7 @@
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public interface IChargeEvent : IDefibEvent
+	{
+		IMeasurement Energy { get; }
+	}
+}

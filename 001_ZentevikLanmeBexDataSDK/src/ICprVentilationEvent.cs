@@ -1,0 +1,8 @@
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public interface ICprVentilationEvent : IMonitorEvent
+	{
+		IMeasurement Dt { get; }
+		IMeasurement Dz { get; }
+	}
+}

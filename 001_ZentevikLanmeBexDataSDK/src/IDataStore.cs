@@ -1,0 +1,9 @@
+using System.IO;
+
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public interface IDataStore
+	{
+		string Path { get; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public interface IDeviceInfo
+	{
+		string Model { get; }
+		string DeviceName { get; }
+		string SerialNumber { get; }
+	}
+}

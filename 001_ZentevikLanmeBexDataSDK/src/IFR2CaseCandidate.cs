@@ -1,0 +1,7 @@
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public interface IFR2CaseCandidate : ICaseCandidate
+	{
+		bool WithPediatricPads { set; }
+	}
+}

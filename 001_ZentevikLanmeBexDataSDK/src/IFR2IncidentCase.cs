@@ -1,0 +1,7 @@
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public interface IFR2IncidentCase : IIncidentCase
+	{
+		bool? WithPediatricPads { get; set; }
+	}
+}

@@ -1,0 +1,8 @@
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public interface IMeasurement
+	{
+		MeasurementType TypeOfMeasurement { get; }
+		decimal DecimalValue { get; }
+	}
+}

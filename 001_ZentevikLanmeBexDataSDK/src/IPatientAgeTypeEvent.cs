@@ -1,0 +1,7 @@
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public interface IPatientAgeTypeEvent : IMonitorEvent
+	{
+		bool IsPediatric { get; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public interface IRoutingData
+	{
+		byte[] RoutingHeader { get; }
+	}
+}

@@ -1,0 +1,6 @@
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public interface ITemperatureTrending : ITrending
+	{
+	}
+}

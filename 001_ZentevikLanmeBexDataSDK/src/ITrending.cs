@@ -1,0 +1,7 @@
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public interface ITrending
+	{
+		int Milliseconds { get; }
+	}
+}

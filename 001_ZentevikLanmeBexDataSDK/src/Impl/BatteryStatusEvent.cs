@@ -1,0 +1,7 @@
+namespace Zentevik.LanmeBex.DataSDK.Impl
+{
+	internal class BatteryStatusEvent : MonitorEvent
+	{
+		public BatteryStatusEvent(MonitorEventType t) { throw new NotImplementedYetException(); }
+	}
+}

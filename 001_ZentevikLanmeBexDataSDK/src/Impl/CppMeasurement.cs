@@ -1,0 +1,7 @@
+namespace Zentevik.LanmeBex.DataSDK.Impl
+{
+	public class CppMeasurement : Measurement
+	{
+		public CppMeasurement(decimal v, MeasurementUnit u) : base(v, u, default(MeasurementType)) { throw new NotImplementedYetException(); }
+	}
+}

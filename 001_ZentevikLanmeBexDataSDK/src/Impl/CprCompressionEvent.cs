@@ -1,0 +1,9 @@
+using Zentevik.LanmeBex.DataSDK.ErXml;
+
+namespace Zentevik.LanmeBex.DataSDK.Impl
+{
+	internal class CprCompressionEvent : MonitorEvent
+	{
+		public CprCompressionEvent(eventListEvt evt) { throw new NotImplementedYetException(); }
+	}
+}

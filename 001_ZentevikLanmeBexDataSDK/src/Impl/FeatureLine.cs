@@ -1,0 +1,6 @@
+namespace Zentevik.LanmeBex.DataSDK.Impl
+{
+	public class FeatureLine
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace Zentevik.LanmeBex.DataSDK.Impl
+{
+	public class HeartRateMeasurement : Measurement
+	{
+		public HeartRateMeasurement(decimal v, MeasurementUnit u) : base(v, u, default(MeasurementType)) { throw new NotImplementedYetException(); }
+	}
+}

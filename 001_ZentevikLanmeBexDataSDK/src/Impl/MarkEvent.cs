@@ -1,0 +1,7 @@
+namespace Zentevik.LanmeBex.DataSDK.Impl
+{
+	internal class MarkEvent : MonitorEvent
+	{
+		public MarkEvent(string mark) { throw new NotImplementedYetException(); }
+	}
+}

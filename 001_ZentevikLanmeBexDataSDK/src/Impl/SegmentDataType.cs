@@ -1,0 +1,9 @@
+namespace Zentevik.LanmeBex.DataSDK.Impl
+{
+	public enum SegmentDataType
+	{
+		ECGData,
+		PCIData,
+		AudioData,
+	}
+}

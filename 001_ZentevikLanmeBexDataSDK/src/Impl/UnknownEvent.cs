@@ -1,0 +1,7 @@
+namespace Zentevik.LanmeBex.DataSDK.Impl
+{
+	internal class UnknownEvent : MonitorEvent
+	{
+		public UnknownEvent(string description) { throw new NotImplementedYetException(); }
+	}
+}

@@ -1,0 +1,13 @@
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public enum MeasurementType
+	{
+		energy,
+		hrHiLimit,
+		hrLowLimit,
+		ptImpedance,
+		spo2LowLimit,
+		ventInflationTime,
+		ventVolumeZ,
+	}
+}

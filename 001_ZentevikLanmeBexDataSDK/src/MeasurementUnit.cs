@@ -1,0 +1,12 @@
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public enum MeasurementUnit
+	{
+		mV,
+		bpm,
+		joules,
+		microAmp,
+		ohms,
+		percent,
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Zentevik.LanmeBex.DataSDK.Obex
+{
+	internal static class HeaderSelector
+	{
+		public static Predicate<Header> Selector(byte header_id) { throw new NotImplementedYetException(); }
+	}
+}

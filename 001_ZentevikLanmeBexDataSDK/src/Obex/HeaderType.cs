@@ -1,0 +1,7 @@
+namespace Zentevik.LanmeBex.DataSDK.Obex
+{
+	internal enum HeaderType
+	{
+		EndOfBody,
+	}
+}

@@ -1,0 +1,8 @@
+namespace Zentevik.LanmeBex.DataSDK.Obex
+{
+	internal class RequestPacket
+	{
+		public ObexOpCode OpCode { get; }
+		public HeaderCollection Headers { get; }
+	}
+}

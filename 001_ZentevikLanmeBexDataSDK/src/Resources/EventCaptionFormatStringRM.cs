@@ -1,0 +1,6 @@
+namespace Zentevik.LanmeBex.DataSDK.Resources
+{
+	public class EventCaptionFormatStringRM : RM
+	{
+	}
+}

@@ -1,0 +1,10 @@
+namespace Zentevik.LanmeBex.DataSDK
+{
+	public enum TimestampType
+	{
+		DeviceInternal,
+		LoadtimeOverride,
+		LoadtimeSet,
+		PowerUpSet,
+	}
+}

@@ -1,0 +1,10 @@
+using Zentevik.LanmeBex.DataSDK;
+using Zentevik.LanmeBex.DataSDK.Impl;
+
+namespace Zentevik.LanmeBex.Common
+{
+	public class RespiratoryRateMeasurement : Measurement
+	{
+		public RespiratoryRateMeasurement(decimal v, MeasurementUnit u) : base(v, u, default(MeasurementType)) { throw new NotImplementedYetException(); }
+	}
+}
