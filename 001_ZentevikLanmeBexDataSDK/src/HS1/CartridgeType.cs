@@ -1,6 +1,6 @@
 namespace Zentevik.LanmeBex.DataSDK.HS1
 {
-	internal enum CartridgeType
+	internal enum CartridgeType : ushort
 	{
 		CARTRIDGE_ADULT,
 		CARTRIDGE_PARTIAL_ADULT,

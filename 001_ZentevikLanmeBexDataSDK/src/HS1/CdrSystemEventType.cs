@@ -1,6 +1,6 @@
 namespace Zentevik.LanmeBex.DataSDK.HS1
 {
-	internal enum CdrSystemEventType
+	internal enum CdrSystemEventType : ushort
 	{
 		CDR_EVENT_START_PATIENT_DATA_RECORDING,
 		UNIT_CONFIG,

@@ -1,6 +1,6 @@
 namespace Zentevik.LanmeBex.DataSDK.HS1
 {
-	public enum CprCompressionRateType
+	public enum CprCompressionRateType : short
 	{
 		CPR_COMPRESSION_RATE_100,
 	}

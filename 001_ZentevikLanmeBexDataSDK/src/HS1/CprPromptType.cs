@@ -1,6 +1,6 @@
 namespace Zentevik.LanmeBex.DataSDK.HS1
 {
-	public enum CprPromptType
+	public enum CprPromptType : short
 	{
 		CPR_LONG,
 	}

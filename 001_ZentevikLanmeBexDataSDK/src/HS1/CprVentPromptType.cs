@@ -1,6 +1,6 @@
 namespace Zentevik.LanmeBex.DataSDK.HS1
 {
-	public enum CprVentPromptType
+	public enum CprVentPromptType : ushort
 	{
 		CPR_PROMPT_NO_VENT,
 	}

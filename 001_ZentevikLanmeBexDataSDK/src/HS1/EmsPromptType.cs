@@ -1,6 +1,6 @@
 namespace Zentevik.LanmeBex.DataSDK.HS1
 {
-	public enum EmsPromptType
+	public enum EmsPromptType : short
 	{
 		EMS_PROMPT_NONE,
 	}

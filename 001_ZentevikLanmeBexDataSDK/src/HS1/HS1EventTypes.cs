@@ -1,6 +1,6 @@
 namespace Zentevik.LanmeBex.DataSDK.HS1
 {
-	internal enum HS1EventTypes
+	internal enum HS1EventTypes : short
 	{
 		EVENT_BUTTON_PRESS,
 		EVENT_BUTTON_PRESS_1_SEC,

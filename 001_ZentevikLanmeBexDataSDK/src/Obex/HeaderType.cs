@@ -1,6 +1,6 @@
 namespace Zentevik.LanmeBex.DataSDK.Obex
 {
-	internal enum HeaderType
+	internal enum HeaderType : byte
 	{
 		EndOfBody,
 	}
