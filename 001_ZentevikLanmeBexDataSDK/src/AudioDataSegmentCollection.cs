@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Zentevik.LanmeBex.DataSDK
 {
-	public class AudioDataSegmentCollection : List<object>
+	public class AudioDataSegmentCollection : List<IAudioDataSegment>
 	{
 	}
 }
