@@ -4,5 +4,6 @@ namespace Zentevik.LanmeBex.DataSDK
 	{
 		MeasurementType TypeOfMeasurement { get; }
 		decimal DecimalValue { get; }
+		MeasurementUnit Unit { get; }
 	}
 }

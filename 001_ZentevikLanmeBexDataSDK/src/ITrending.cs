@@ -3,5 +3,6 @@ namespace Zentevik.LanmeBex.DataSDK
 	public interface ITrending
 	{
 		int Milliseconds { get; }
+		IMeasurement Value { get; }
 	}
 }

@@ -4,8 +4,17 @@ namespace Zentevik.LanmeBex.DataSDK
 {
 	public class MeasurementCollection : List<IMeasurement>
 	{
-		public MeasurementCollection() { throw new NotImplementedYetException(); }
-		public MeasurementCollection(MeasurementCollection other) { throw new NotImplementedYetException(); }
-		public void Add(MeasurementCollection other) { throw new NotImplementedYetException(); }
+		public MeasurementCollection()
+		{
+		}
+
+		public MeasurementCollection(MeasurementCollection other) : base(other)
+		{
+		}
+
+		public void Add(MeasurementCollection other)
+		{
+			AddRange(other);
+		}
 	}
 }

@@ -9,5 +9,12 @@ namespace Zentevik.LanmeBex.DataSDK
 		spo2LowLimit,
 		ventInflationTime,
 		ventVolumeZ,
+		hr,
+		pr,
+		spo2,
+		etco2,
+		cpp,
+		resp,
+		temp,
 	}
 }

@@ -1,5 +1,3 @@
-using Zentevik.LanmeBex.DataSDK.Impl;
-
 namespace Zentevik.LanmeBex.DataSDK
 {
 	public enum MonitorEventType
@@ -52,5 +50,6 @@ namespace Zentevik.LanmeBex.DataSDK
 		startofAudio,
 		startofECG,
 		startofSegment,
+		patientAgeType = 253,
 	}
 }

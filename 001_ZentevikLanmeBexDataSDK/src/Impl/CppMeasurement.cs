@@ -2,6 +2,6 @@ namespace Zentevik.LanmeBex.DataSDK.Impl
 {
 	public class CppMeasurement : Measurement
 	{
-		public CppMeasurement(decimal v, MeasurementUnit u) : base(v, u, default(MeasurementType)) { throw new NotImplementedYetException(); }
+		public CppMeasurement(decimal v, MeasurementUnit u) : base(v, u, MeasurementType.cpp) { }
 	}
 }

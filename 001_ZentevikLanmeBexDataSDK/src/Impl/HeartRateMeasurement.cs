@@ -2,6 +2,6 @@ namespace Zentevik.LanmeBex.DataSDK.Impl
 {
 	public class HeartRateMeasurement : Measurement
 	{
-		public HeartRateMeasurement(decimal v, MeasurementUnit u) : base(v, u, default(MeasurementType)) { throw new NotImplementedYetException(); }
+		public HeartRateMeasurement(decimal v, MeasurementUnit u) : base(v, u, MeasurementType.hr) { }
 	}
 }

@@ -2,6 +2,6 @@ namespace Zentevik.LanmeBex.DataSDK.Impl
 {
 	public class PulseRateMeasurement : Measurement
 	{
-		public PulseRateMeasurement(decimal v, MeasurementUnit u) : base(v, u, default(MeasurementType)) { throw new NotImplementedYetException(); }
+		public PulseRateMeasurement(decimal v, MeasurementUnit u) : base(v, u, MeasurementType.pr) { }
 	}
 }

@@ -1,9 +1,40 @@
+using System.Collections.Generic;
+
 namespace Zentevik.LanmeBex.DataSDK.Impl
 {
+	/// <summary>
+	/// The shock events of a MonitorEventCollection, as it holds them at each access.
+	/// </summary>
 	internal class ShockEventCollection
 	{
-		public static explicit operator ShockEventCollection(MonitorEventCollection events) { throw new NotImplementedYetException(); }
-		public int FirstAfter(int msec) { throw new NotImplementedYetException(); }
-		public IShockEvent this[int index] { get { throw new NotImplementedYetException(); } }
+		private readonly MonitorEventCollection mEvents;
+
+		private ShockEventCollection(MonitorEventCollection events)
+		{
+			mEvents = events;
+		}
+
+		public static explicit operator ShockEventCollection(MonitorEventCollection events)
+		{
+			return new ShockEventCollection(events);
+		}
+
+		private List<IShockEvent> Items
+		{
+			get { return mEvents.OfEventType<IShockEvent>(); }
+		}
+
+		/// <summary>
+		/// The index of the earliest shock after msec, or -1.
+		/// </summary>
+		public int FirstAfter(int msec)
+		{
+			return MonitorEventCollection.FirstAfter(Items, msec);
+		}
+
+		public IShockEvent this[int index]
+		{
+			get { return Items[index]; }
+		}
 	}
 }

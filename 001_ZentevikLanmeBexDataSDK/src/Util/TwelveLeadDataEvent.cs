@@ -2,8 +2,16 @@ using Zentevik.LanmeBex.DataSDK.Impl;
 
 namespace Zentevik.LanmeBex.DataSDK.Util
 {
+	/// <summary>
+	/// An event about a 12-lead recording, named by the file that holds it.
+	/// </summary>
 	internal class TwelveLeadDataEvent : MonitorEvent
 	{
-		public TwelveLeadDataEvent(MonitorEventType evt_type, string filename) { throw new NotImplementedYetException(); }
+		public TwelveLeadDataEvent(MonitorEventType evt_type, string filename) : base(evt_type)
+		{
+			Filename = filename;
+		}
+
+		public string Filename { get; }
 	}
 }

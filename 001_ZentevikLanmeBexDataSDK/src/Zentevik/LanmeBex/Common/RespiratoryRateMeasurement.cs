@@ -5,6 +5,6 @@ namespace Zentevik.LanmeBex.Common
 {
 	public class RespiratoryRateMeasurement : Measurement
 	{
-		public RespiratoryRateMeasurement(decimal v, MeasurementUnit u) : base(v, u, default(MeasurementType)) { throw new NotImplementedYetException(); }
+		public RespiratoryRateMeasurement(decimal v, MeasurementUnit u) : base(v, u, MeasurementType.resp) { }
 	}
 }

@@ -5,6 +5,6 @@ namespace Zentevik.LanmeBex.Common
 {
 	public class SpO2Measurement : Measurement
 	{
-		public SpO2Measurement(decimal v, MeasurementUnit u) : base(v, u, default(MeasurementType)) { throw new NotImplementedYetException(); }
+		public SpO2Measurement(decimal v, MeasurementUnit u) : base(v, u, MeasurementType.spo2) { }
 	}
 }

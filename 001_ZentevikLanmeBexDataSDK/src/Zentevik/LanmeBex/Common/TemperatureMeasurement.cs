@@ -5,6 +5,6 @@ namespace Zentevik.LanmeBex.Common
 {
 	public class TemperatureMeasurement : Measurement
 	{
-		public TemperatureMeasurement(decimal v, MeasurementUnit u) : base(v, u, default(MeasurementType)) { throw new NotImplementedYetException(); }
+		public TemperatureMeasurement(decimal v, MeasurementUnit u) : base(v, u, MeasurementType.temp) { }
 	}
 }
