@@ -4,6 +4,9 @@ namespace Zentevik.LanmeBex.DataSDK
 {
 	public class CaseCandidateCollection : List<ICaseCandidate>
 	{
-		public void Add(CaseCandidateCollection other) { throw new NotImplementedYetException(); }
+		public void Add(CaseCandidateCollection other)
+		{
+			AddRange(other);
+		}
 	}
 }

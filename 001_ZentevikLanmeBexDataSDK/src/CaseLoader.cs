@@ -1,11 +1,96 @@
 using System;
+using System.IO;
+using System.Linq;
 using Zentevik.LanmeBex.DataSDK.Hic;
+using Zentevik.LanmeBex.DataSDK.Impl;
 
 namespace Zentevik.LanmeBex.DataSDK
 {
+	/// <summary>
+	/// The SDK's entry: finds recordings with every device loader and opens stored cases with the
+	/// first loader that accepts them. Loaders are asked by Priority, highest first.
+	/// </summary>
 	public static class CaseLoader
 	{
-		internal static void SetIncidentCaseStartTime(Zentevik.LanmeBex.DataSDK.Hic.IHicWriter writer, DateTime start_time, TimestampType type) { throw new NotImplementedYetException(); }
-		public static ICaseLoader MRxTsvCaseLoader { get; }
+		private static readonly ICaseLoader[] sLoaders = new ICaseLoader[]
+			{
+				new FR2.FR2Enabler(),
+				new HS1.HS1Enabler(),
+				new XL.XLEnabler(),
+				new MRx.MRxEnabler(),
+				new Solo.SoloEnabler(),
+			}.OrderByDescending(loader => loader.Priority).ToArray();
+
+		/// <summary>
+		/// The device loaders in the order they are asked.
+		/// </summary>
+		internal static ICaseLoader[] Loaders
+		{
+			get { return sLoaders; }
+		}
+
+		/// <summary>
+		/// The recordings that any loader finds in path and, down to level subfolders, below it.
+		/// </summary>
+		public static CaseCandidateCollection FerretForCases(string path, int level)
+		{
+			CaseCandidateCollection candidates = new CaseCandidateCollection();
+			foreach (ICaseLoader loader in sLoaders)
+			{
+				try
+				{
+					candidates.Add(loader.FerretForCases(path, level));
+				}
+				catch (NotImplementedYetException e)
+				{
+					TraceLog.LogWarning("{0} skipped while searching {1}: {2}", loader.GetType().Name, path, e);
+				}
+			}
+			return candidates;
+		}
+
+		/// <summary>
+		/// The case stored in archive, opened by the first loader that accepts it, or null.
+		/// </summary>
+		public static IIncidentCase LoadIncidentCase(string archive)
+		{
+			foreach (ICaseLoader loader in sLoaders)
+			{
+				try
+				{
+					IIncidentCase incident_case = loader.LoadIncidentCase(archive);
+					if (incident_case != null)
+					{
+						return incident_case;
+					}
+				}
+				catch (UncongenialException)
+				{
+				}
+				catch (NotImplementedYetException e)
+				{
+					TraceLog.LogWarning("{0} skipped while opening {1}: {2}", loader.GetType().Name, archive, e);
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Records start_time as the start time of the case being written.
+		/// </summary>
+		internal static void SetIncidentCaseStartTime(IHicWriter writer, DateTime start_time, TimestampType type)
+		{
+			AncillaryFile ancillary = new AncillaryFile();
+			ancillary.SetRealStartTime(start_time, type);
+			using (Stream s = writer.Add(AncillaryFile.MemberName))
+			{
+				ancillary.Serialize(s);
+			}
+		}
+
+		public static ICaseLoader MRxTsvCaseLoader
+		{
+			get { throw new NotImplementedYetException(); }
+		}
 	}
 }

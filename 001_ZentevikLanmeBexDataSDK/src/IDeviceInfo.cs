@@ -5,5 +5,8 @@ namespace Zentevik.LanmeBex.DataSDK
 		string Model { get; }
 		string DeviceName { get; }
 		string SerialNumber { get; }
+		string HardwareVersion { get; }
+		string SoftwareVersion { get; }
+		string Language { get; }
 	}
 }
