@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Zentevik.LanmeBex.DataSDK.Tests.Core
+{
+	public class CaseLoaderTests : IDisposable
+	{
+		private readonly string mDir = Path.Combine(Path.GetTempPath(), "core-loader-" + Guid.NewGuid().ToString("N"));
+
+		public CaseLoaderTests()
+		{
+			Directory.CreateDirectory(mDir);
+		}
+
+		public void Dispose()
+		{
+			Directory.Delete(mDir, true);
+		}
+
+		[Fact]
+		public void EachDeviceLoaderIsAskedOnceHighestPriorityFirst()
+		{
+			ICaseLoader[] loaders = CaseLoader.Loaders;
+
+			Assert.Equal(new[] { "FR2Enabler", "HS1Enabler", "MRxEnabler", "SoloEnabler", "XLEnabler" },
+				loaders.Select(l => l.GetType().Name).OrderBy(n => n, StringComparer.Ordinal));
+			Assert.Equal(loaders.Select(l => l.Priority).OrderByDescending(p => p), loaders.Select(l => l.Priority));
+		}
+
+		[Theory]
+		[InlineData("archive")]
+		[InlineData("not an archive")]
+		[InlineData("missing")]
+		public void CaseThatNoLoaderAcceptsIsNull(string kind)
+		{
+			string file = Path.Combine(mDir, "case1.hic");
+			if (kind == "archive")
+			{
+				file = CaseStoreTests.WriteArchive(mDir, "case1", "notes.txt", "no device data");
+			}
+			else if (kind == "not an archive")
+			{
+				File.WriteAllText(file, "no device data");
+			}
+
+			Assert.Null(CaseLoader.LoadIncidentCase(file));
+		}
+
+		[Fact]
+		public void FolderWithoutRecordingsHasNoCandidates()
+		{
+			Directory.CreateDirectory(Path.Combine(mDir, "sub"));
+			File.WriteAllText(Path.Combine(mDir, "sub", "notes.txt"), "no device data");
+
+			Assert.Empty(CaseLoader.FerretForCases(mDir, 2));
+		}
+	}
+}
