@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using Xunit;
+using Zentevik.LanmeBex.DataSDK.Impl;
+using Zentevik.LanmeBex.DataSDK.Resources;
 
 namespace Zentevik.LanmeBex.DataSDK.Tests.Core
 {
@@ -55,6 +57,23 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.Core
 			File.WriteAllText(Path.Combine(mDir, "sub", "notes.txt"), "no device data");
 
 			Assert.Empty(CaseLoader.FerretForCases(mDir, 2));
+		}
+
+		[Fact]
+		public void EveryEventTypeHasADisplayName()
+		{
+			EventNameRM names = new EventNameRM();
+
+			Assert.DoesNotContain(Enum.GetNames(typeof(MonitorEventType)), n => names.GetStringNoDefault(n) == null);
+			Assert.Null(new EventCaptionFormatStringRM().GetStringNoDefault("armed"));
+			Assert.Equal("no such event", names.GetString("no such event"));
+		}
+
+		[Fact]
+		public void CaptionsFillInTheirFormat()
+		{
+			Assert.Equal("Shock 2", new ShockEvent(MonitorEventType.Shock, 2).Caption);
+			Assert.Equal("Battery low", new MonitorEvent(MonitorEventType.batteryLow).Caption);
 		}
 	}
 }
