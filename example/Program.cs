@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using Zentevik.LanmeBex.DataSDK;
+using Zentevik.LanmeBex.DataSDK.Impl;
 
 namespace LanmeBexExample
 {
@@ -14,9 +17,89 @@ namespace LanmeBexExample
 
 			switch (args[0])
 			{
+				case "find": return args.Length < 2 ? Usage() : Find(args[1], args.Length > 2 ? int.Parse(args[2]) : 1);
+				case "import": return args.Length < 3 ? Usage() : Import(args[1], args[2]);
+				case "open": return args.Length < 2 ? Usage() : Open(args[1]);
 				default:
 					return Usage();
 			}
+		}
+
+		/// <summary>
+		/// Lists the recordings found in folder and depth levels of subfolders.
+		/// </summary>
+		private static int Find(string folder, int depth)
+		{
+			foreach (ICaseCandidate c in CaseLoader.FerretForCases(folder, depth))
+			{
+				Console.WriteLine("{0}\t{1}\t{2}\t{3}\t{4:yyyy-MM-dd HH:mm:ss}\t{5}", c.Source, c.CandidateId,
+					Path.Combine(c.FolderPath, c.CaseFile ?? ""), c.DeviceInfo == null ? "" : c.DeviceInfo.Model, c.IncidentTimestamp,
+					c.DeviceInfo == null ? "" : c.DeviceInfo.SerialNumber);
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// Imports every recording found in folder into the store, each under its candidate id.
+		/// </summary>
+		private static int Import(string folder, string store_folder)
+		{
+			LocalFileDataStore store = new LocalFileDataStore(store_folder);
+			int failed = 0;
+			foreach (ICaseCandidate c in CaseLoader.FerretForCases(folder, 1))
+			{
+				try
+				{
+					if (c.Load(store, c.CandidateId))
+					{
+						Console.WriteLine(Path.Combine(store.Path, c.CandidateId + LocalFileDataStore.FILE_EXT));
+						continue;
+					}
+					Console.Error.WriteLine("{0} {1}: not imported", c.Source, c.CandidateId);
+				}
+				catch (Exception e)
+				{
+					Console.Error.WriteLine("{0} {1}: {2}", c.Source, c.CandidateId, e.Message);
+				}
+				failed++;
+			}
+			return failed == 0 ? 0 : 1;
+		}
+
+		/// <summary>
+		/// Prints a stored case: device, start time, events, ECG segments and trends.
+		/// </summary>
+		private static int Open(string archive)
+		{
+			IIncidentCase c = CaseLoader.LoadIncidentCase(archive);
+			if (c == null)
+			{
+				Console.Error.WriteLine("{0}: no device loader accepts it", archive);
+				return 1;
+			}
+			IDeviceInfo d = c.DeviceInfo;
+			Console.WriteLine("case {0}: {1} model {2} serial {3} hardware {4} software {5} language {6}", c.IncidentCaseId,
+				d.DeviceName, d.Model, d.SerialNumber, d.HardwareVersion, d.SoftwareVersion, d.Language);
+			Console.WriteLine("start {0:yyyy-MM-dd HH:mm:ss.fff} ({1})", c.StartTime, c.StartTimeType);
+			Console.WriteLine("events: {0}", c.Events.Count);
+			foreach (IMonitorEvent e in c.Events)
+			{
+				Console.WriteLine("  {0,9} ms  {1}", e.Milliseconds, e.Caption);
+			}
+			Console.WriteLine("segments: {0}", c.ECGDataSegments.Count);
+			foreach (IECGDataSegment s in c.ECGDataSegments)
+			{
+				int[] samples;
+				int n = s.GetData(0, ECGDataSegment.SampleDelta(s.EndTime - s.StartTime, s.SampleRate) + s.SampleRate, out samples);
+				Console.WriteLine("  channel {0} lead {1} start {2} ms  {3} samples at {4} Hz", s.ChannelID, s.LeadID, s.StartTime, n, s.SampleRate);
+			}
+			Console.WriteLine("trends: {0}", c.Trendings.Count);
+			foreach (ITrending t in c.Trendings)
+			{
+				Console.WriteLine("  {0,9} ms  {1} {2} {3}", t.Milliseconds, t.Value.TypeOfMeasurement, t.Value.DecimalValue, t.Value.Unit);
+			}
+			Console.WriteLine("audio segments: {0}", c.AudioSegments.Count);
+			return 0;
 		}
 
 		private static int Usage()
