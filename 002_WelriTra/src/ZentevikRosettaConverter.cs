@@ -68,17 +68,11 @@ namespace WelriTra
                 WriteRosettaFile(destination);
 
             }
-            catch (IOException)
-            {
-                return errorCode;
-            }
-            catch (FormatException)
-            {
-                return errorCode;
-            }
             catch (Exception)
             {
-                errorCode = 10;
+                // A code set where the failure happened stays; any other failure is code 10.
+                if (errorCode == 0)
+                    errorCode = 10;
                 return errorCode;
             }
             return errorCode;
@@ -165,9 +159,9 @@ namespace WelriTra
                 string dateSent;
                 try
                 {
-                    // An exception from the lookup leaves this field empty instead of failing the
-                    // record.
-                    dateSent = i12.GetUserDefine("Incident Id");
+                    // A missing label, or an exception from the lookup, leaves this field empty
+                    // instead of failing the record.
+                    dateSent = i12.GetUserDefine("Incident Id") ?? "";
                 }
                 catch
                 {
@@ -606,7 +600,9 @@ namespace WelriTra
             }
             catch (FormatException ex)
             {
-                errorCode = 5;
+                // A bad age has already set code 6.
+                if (errorCode == 0)
+                    errorCode = 5;
                 throw ex;
             }
             catch (Exception ex)

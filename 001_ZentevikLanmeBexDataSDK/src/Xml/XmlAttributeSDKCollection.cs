@@ -5,6 +5,12 @@ namespace Zentevik.LanmeBex.DataSDK.Xml
 {
 	public class XmlAttributeSDKCollection : List<XmlAttribute>
 	{
-		public void Add(XmlAttributeSDKCollection other) { throw new NotImplementedYetException(); }
+		/// <summary>
+		/// Appends all attributes of another collection, in their order.
+		/// </summary>
+		public void Add(XmlAttributeSDKCollection other)
+		{
+			AddRange(other);
+		}
 	}
 }
