@@ -20,6 +20,7 @@ namespace LanmeBexExample
 				case "find": return args.Length < 2 ? Usage() : Find(args[1], args.Length > 2 ? int.Parse(args[2]) : 1);
 				case "import": return args.Length < 3 ? Usage() : Import(args[1], args[2]);
 				case "open": return args.Length < 2 ? Usage() : Open(args[1]);
+				case "convert": return args.Length < 3 ? Usage() : ConvertTo(args[1], args[2]);
 				default:
 					return Usage();
 			}
@@ -100,6 +101,17 @@ namespace LanmeBexExample
 			}
 			Console.WriteLine("audio segments: {0}", c.AudioSegments.Count);
 			return 0;
+		}
+
+		/// <summary>
+		/// Converts an encrypted 12-lead file to a Rosetta file and prints the converter's error
+		/// code (0 when converted).
+		/// </summary>
+		private static int ConvertTo(string source, string destination)
+		{
+			int code = new WelriTra.ZentevikRosettaConverter().ConvertZentevikEncrypted12Lead(source, destination);
+			Console.WriteLine("error code {0}", code);
+			return code;
 		}
 
 		private static int Usage()

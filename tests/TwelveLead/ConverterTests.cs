@@ -76,11 +76,17 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.TwelveLead
 		[InlineData("schema 1.05", 4)]
 		[InlineData("age not a number", 6)]
 		[InlineData("age without unit", 6)]
-		public void BadInputGivesItsErrorCode(string fault, int expected)
+		[InlineData("pace pulse not a number", 10)]
+		[InlineData("no incident id", 0)]
+		public void EachInputFaultGivesItsErrorCode(string fault, int expected)
 		{
 			string source = Path.Combine(mDir, "ecg.xml");
 			string doc = Doc12.Build(fault == "schema 1.05" ? "1.05" : "1.04",
 				fault == "age not a number" ? "<age unit=\"years\">abc</age>" : fault == "age without unit" ? "<age>45</age>" : Doc12.Age);
+			if (fault == "pace pulse not a number")
+				doc = doc.Replace("starttime=\"980\"", "starttime=\"x\"");
+			if (fault == "no incident id")
+				doc = doc.Replace("Incident Id", "Other");
 			if (fault != "missing file")
 				Doc12.WriteEncrypted(source, doc,
 					header: fault == "no XML header" ? "<export/>\r\n" : "<?xml version=\"1.0\"?><export/>\r\n",

@@ -9,9 +9,7 @@ namespace Zentevik.LanmeBex.DataSDK.TwelveLead
 	/// </summary>
 	internal class RM12
 	{
-		// The build names embedded resources after their folder.
-		private static readonly ResourceManager mResources =
-			new ResourceManager("Zentevik.LanmeBex.DataSDK.src.TwelveLead.RM12", typeof(RM12).Assembly);
+		private static readonly ResourceManager mResources = new ResourceManager(typeof(RM12));
 		private readonly CultureInfo mLocale;
 
 		public RM12(CultureInfo locale)
