@@ -1,7 +1,20 @@
 namespace Zentevik.LanmeBex.DataSDK.Impl
 {
+	/// <summary>
+	/// The result text of an ECG analysis.
+	/// </summary>
 	internal class AnalysisResultEvent : MonitorEvent
 	{
-		public AnalysisResultEvent(MonitorEventType t, string result) { throw new NotImplementedYetException(); }
+		private string mResult;
+
+		public AnalysisResultEvent(MonitorEventType t, string result) : base(t)
+		{
+			mResult = result;
+		}
+
+		public override string FormatCaption()
+		{
+			return string.Format(CaptionFormatString, mResult);
+		}
 	}
 }

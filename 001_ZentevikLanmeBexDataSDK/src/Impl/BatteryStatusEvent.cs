@@ -1,7 +1,12 @@
 namespace Zentevik.LanmeBex.DataSDK.Impl
 {
+	/// <summary>
+	/// A battery warning event.
+	/// </summary>
 	internal class BatteryStatusEvent : MonitorEvent
 	{
-		public BatteryStatusEvent(MonitorEventType t) { throw new NotImplementedYetException(); }
+		public BatteryStatusEvent(MonitorEventType t) : base(t)
+		{
+		}
 	}
 }

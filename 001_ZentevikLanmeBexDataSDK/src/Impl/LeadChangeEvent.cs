@@ -1,7 +1,20 @@
 namespace Zentevik.LanmeBex.DataSDK.Impl
 {
+	/// <summary>
+	/// A change of the monitored ECG lead; the caption names the new lead.
+	/// </summary>
 	internal class LeadChangeEvent : MonitorEvent
 	{
-		public LeadChangeEvent(int new_lead) { throw new NotImplementedYetException(); }
+		private int mNewLead;
+
+		public LeadChangeEvent(int new_lead) : base(MonitorEventType.leadChange)
+		{
+			mNewLead = new_lead;
+		}
+
+		public override string FormatCaption()
+		{
+			return string.Format(CaptionFormatString, ECGLeadLUT.Lookup(mNewLead));
+		}
 	}
 }

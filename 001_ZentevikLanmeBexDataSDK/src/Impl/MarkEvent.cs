@@ -1,7 +1,20 @@
 namespace Zentevik.LanmeBex.DataSDK.Impl
 {
+	/// <summary>
+	/// A mark the user set, with its text.
+	/// </summary>
 	internal class MarkEvent : MonitorEvent
 	{
-		public MarkEvent(string mark) { throw new NotImplementedYetException(); }
+		private string mMark;
+
+		public MarkEvent(string mark) : base(MonitorEventType.mark)
+		{
+			mMark = mark;
+		}
+
+		public override string FormatCaption()
+		{
+			return string.Format(CaptionFormatString, mMark);
+		}
 	}
 }

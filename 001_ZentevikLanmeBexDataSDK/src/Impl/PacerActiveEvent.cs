@@ -1,7 +1,24 @@
 namespace Zentevik.LanmeBex.DataSDK.Impl
 {
+	/// <summary>
+	/// Start or delivery of pacing, in demand or fixed mode, with rate (ppm) and current (mA).
+	/// </summary>
 	internal class PacerActiveEvent : MonitorEvent
 	{
-		public PacerActiveEvent(MonitorEventType t, bool demand, short pacing_rate, short pacing_current) { throw new NotImplementedYetException(); }
+		private bool mDemand;
+		private short mPacingRate;
+		private short mPacingCurrent;
+
+		public PacerActiveEvent(MonitorEventType t, bool demand, short pacing_rate, short pacing_current) : base(t)
+		{
+			mDemand = demand;
+			mPacingRate = pacing_rate;
+			mPacingCurrent = pacing_current;
+		}
+
+		public override string FormatCaption()
+		{
+			return string.Format(CaptionFormatString, mDemand ? "demand" : "fixed", mPacingRate, mPacingCurrent);
+		}
 	}
 }

@@ -1,7 +1,12 @@
 namespace Zentevik.LanmeBex.DataSDK.Impl
 {
+	/// <summary>
+	/// A pacing event without data: end of pacing or burst pacing.
+	/// </summary>
 	internal class PacerEvent : MonitorEvent
 	{
-		public PacerEvent(MonitorEventType t) { throw new NotImplementedYetException(); }
+		public PacerEvent(MonitorEventType t) : base(t)
+		{
+		}
 	}
 }

@@ -1,7 +1,12 @@
 namespace Zentevik.LanmeBex.DataSDK.Impl
 {
+	/// <summary>
+	/// A printer event.
+	/// </summary>
 	internal class PrinterEvent : MonitorEvent
 	{
-		public PrinterEvent(MonitorEventType t) { throw new NotImplementedYetException(); }
+		public PrinterEvent(MonitorEventType t) : base(t)
+		{
+		}
 	}
 }

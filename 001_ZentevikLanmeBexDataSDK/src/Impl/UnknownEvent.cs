@@ -1,7 +1,20 @@
 namespace Zentevik.LanmeBex.DataSDK.Impl
 {
+	/// <summary>
+	/// An event the decoder could not interpret; its caption is the description.
+	/// </summary>
 	internal class UnknownEvent : MonitorEvent
 	{
-		public UnknownEvent(string description) { throw new NotImplementedYetException(); }
+		private string mDescription;
+
+		public UnknownEvent(string description)
+		{
+			mDescription = description;
+		}
+
+		public override string FormatCaption()
+		{
+			return mDescription;
+		}
 	}
 }
