@@ -22,15 +22,13 @@ namespace Zentevik.LanmeBex.DataSDK.SCPLite
 		/// </summary>
 		public SCPLiteEventBuffer(Stream s)
 		{
-			byte[] len = ReadRecordBytes(s, 2);
-			int offset = 0;
-			ushort n = BigEndian.ToUInt16(len, ref offset);
+			ushort n = BigEndian.ToUInt16(ReadRecordBytes(s, 2));
 			if (n < HeaderSize)
 			{
 				throw new LanmeBexException("SCPLite event record of {0} bytes is shorter than its header", n);
 			}
 			byte[] record = ReadRecordBytes(s, n);
-			offset = 0;
+			int offset = 0;
 			mEventId = BigEndian.ToUInt16(record, ref offset);
 			offset += 2;	// flags (reserved)
 			mElapsedTime = BigEndian.ToInt32(record, ref offset);

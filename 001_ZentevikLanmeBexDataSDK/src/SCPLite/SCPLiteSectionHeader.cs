@@ -1,4 +1,5 @@
 using System.IO;
+using Zentevik.LanmeBex.DataSDK.Common;
 
 namespace Zentevik.LanmeBex.DataSDK.SCPLite
 {
@@ -12,16 +13,9 @@ namespace Zentevik.LanmeBex.DataSDK.SCPLite
 
 		public SCPLiteSectionHeader(Stream s)
 		{
-			byte[] header = new byte[Size];
-			int n = 0;
-			while (n < Size)
+			if (IoUtil.Read(s, new byte[Size]) != Size)
 			{
-				int r = s.Read(header, n, Size - n);
-				if (r <= 0)
-				{
-					throw new EndOfStreamException("while reading the SCPLite section header");
-				}
-				n += r;
+				throw new EndOfStreamException("while reading the SCPLite section header");
 			}
 		}
 	}
