@@ -43,7 +43,7 @@ namespace Zentevik.LanmeBex.DataSDK.SCPLite
 
 		/// <summary>
 		/// Whether a segment start followed by a shock within 100 ms is dropped; application
-		/// setting "Zentevik.LanmeBex.DataSDK.SCPLite.SCPLiteIncidentCase.CheckSOS", on unless "false".
+		/// setting "Zentevik.LanmeBex.DataSDK.SCPLite.SCPLiteIncidentCase.CheckSOS", on unless set to another value than "true".
 		/// </summary>
 		public static bool CheckSOS
 		{
