@@ -1,5 +1,3 @@
-using Zentevik.LanmeBex.DataSDK.Impl;
-
 namespace Zentevik.LanmeBex.DataSDK
 {
 	public enum MonitorEventType
@@ -52,6 +50,7 @@ namespace Zentevik.LanmeBex.DataSDK
 		startofAudio,
 		startofECG,
 		startofSegment,
+		patientAgeType = 253,
 		shockAdvised,
 		pacingStart,
 		pacingDelivered,
