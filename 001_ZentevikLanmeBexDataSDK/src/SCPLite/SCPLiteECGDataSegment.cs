@@ -32,24 +32,9 @@ namespace Zentevik.LanmeBex.DataSDK.SCPLite
 			mScaleMin = -2.0m;
 		}
 
-		protected SCPLiteECGDataSegment(SCPLiteECGDataSegment another) : base(another)
-		{
-			mFilename = another.mFilename;
-		}
-
-		public override bool IsProprietary
-		{
-			get { return false; }
-		}
-
 		protected override Stream DataStream
 		{
 			get { return mCase.SubDataStream(mFilename); }
-		}
-
-		public override ECGDataSegment IntelligentClone()
-		{
-			return new SCPLiteECGDataSegment(this);
 		}
 	}
 }
