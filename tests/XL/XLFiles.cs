@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Xunit;
 using Zentevik.LanmeBex.DataSDK.Impl;
 
 namespace Zentevik.LanmeBex.DataSDK.Tests.XL
@@ -98,18 +99,20 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.XL
 		}
 
 		/// <summary>
-		/// Finds the recordings of the folder, imports the one candidate and opens it.
+		/// Finds the recordings of the folder, imports the one XL candidate (a second import of the
+		/// same id fails) and opens it; null when the import is refused.
 		/// </summary>
 		public IIncidentCase ImportAndOpen()
 		{
 			CaseCandidateCollection found = CaseLoader.FerretForCases(Dir, 0);
 			ICaseCandidate candidate = found.Single(c => c.Source == "XL");
-			string store = Path.Combine(Dir, "store");
-			if (!candidate.Load(new LocalFileDataStore(store), "case"))
+			LocalFileDataStore store = new LocalFileDataStore(Path.Combine(Dir, "store"));
+			if (!candidate.Load(store, "case"))
 			{
 				return null;
 			}
-			return CaseLoader.LoadIncidentCase(Path.Combine(store, "case" + LocalFileDataStore.FILE_EXT));
+			Assert.Throws<AlreadyExistException>(() => candidate.Load(store, "case"));
+			return CaseLoader.LoadIncidentCase(Path.Combine(store.Path, "case" + LocalFileDataStore.FILE_EXT));
 		}
 	}
 }
