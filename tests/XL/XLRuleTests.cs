@@ -20,7 +20,7 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.XL
 		}
 
 		[Theory]
-		[InlineData(1, new byte[] { 0, 1, 0, 0, 0, 150, 0, 80, 0, 0, 0 }, MonitorEventType.Shock, "150")]
+		[InlineData(1, new byte[] { 0, 1, 0, 0, 0, 150, 0, 80, 0, 0, 0 }, MonitorEventType.Shock, "Shock 1")]
 		[InlineData(3, new byte[] { 0, 0, 0, 60, 0, 30 }, MonitorEventType.pacingStart, "60")]
 		[InlineData(13, new byte[] { (byte)'V', (byte)'F', 0, 9 }, MonitorEventType.analysisResult, "VF")]
 		[InlineData(17, new byte[] { 0, 200, 0, 50, 0, 150 }, MonitorEventType.hrHighAlarm, "200")]
