@@ -99,20 +99,20 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.XL
 		}
 
 		/// <summary>
-		/// Finds the recordings of the folder, imports the one XL candidate (a second import of the
-		/// same id fails) and opens it; null when the import is refused.
+		/// Finds the recordings of the folder, imports the one XL candidate under its id (a second
+		/// import fails) and opens it; null when the import is refused.
 		/// </summary>
 		public IIncidentCase ImportAndOpen()
 		{
 			CaseCandidateCollection found = CaseLoader.FerretForCases(Dir, 0);
 			ICaseCandidate candidate = found.Single(c => c.Source == "XL");
 			LocalFileDataStore store = new LocalFileDataStore(Path.Combine(Dir, "store"));
-			if (!candidate.Load(store, "case"))
+			if (!candidate.Load(store, candidate.CandidateId))
 			{
 				return null;
 			}
-			Assert.Throws<AlreadyExistException>(() => candidate.Load(store, "case"));
-			return CaseLoader.LoadIncidentCase(Path.Combine(store.Path, "case" + LocalFileDataStore.FILE_EXT));
+			Assert.Throws<AlreadyExistException>(() => candidate.Load(store, candidate.CandidateId));
+			return CaseLoader.LoadIncidentCase(Path.Combine(store.Path, candidate.CandidateId + LocalFileDataStore.FILE_EXT));
 		}
 	}
 }

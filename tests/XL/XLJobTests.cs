@@ -12,6 +12,7 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.XL
 	{
 		private static void AssertOpened(IIncidentCase c, string model)
 		{
+			Assert.Equal("SN1-7", c.IncidentCaseId);
 			Assert.Equal(model, c.DeviceInfo.Model);
 			Assert.Equal("SN1", c.DeviceInfo.SerialNumber);
 			Assert.Equal(new DateTime(2019, 3, 4, 5, 6, 7), c.StartTime);
