@@ -52,5 +52,11 @@ namespace Zentevik.LanmeBex.DataSDK
 		startofAudio,
 		startofECG,
 		startofSegment,
+		cartridge,
+		padConnector,
+		modeSwitch,
+		training,
+		goodContact,
+		zRangeChange,
 	}
 }

@@ -2,10 +2,14 @@ using System.IO;
 
 namespace Zentevik.LanmeBex.DataSDK.HS1
 {
-	internal class CMCDataFile : FileHeader
+	/// <summary>
+	/// The .d30 CMC data file, laid out as ECGDataFile.
+	/// </summary>
+	internal class CMCDataFile : ECGDataFile
 	{
-		public CMCDataFile(Stream s) : base(s) { throw new NotImplementedYetException(); }
-		public int StartTime { get; }
-		public int DataLength { get; }
+		public CMCDataFile(Stream s)
+			: base(s)
+		{
+		}
 	}
 }

@@ -2,10 +2,14 @@ using System.IO;
 
 namespace Zentevik.LanmeBex.DataSDK.HS1
 {
-	internal class ZDataFile : FileHeader
+	/// <summary>
+	/// The .d07 impedance data file, laid out as ECGDataFile.
+	/// </summary>
+	internal class ZDataFile : ECGDataFile
 	{
-		public ZDataFile(Stream s) : base(s) { throw new NotImplementedYetException(); }
-		public int StartTime { get; }
-		public int DataLength { get; }
+		public ZDataFile(Stream s)
+			: base(s)
+		{
+		}
 	}
 }
