@@ -94,12 +94,13 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                     try
                     {
                         // Only the files with the listed extensions that actually exist beside the
-                        // case id are packed; missing ones are simply left out.
+                        // case file are packed, each as a member named after the case id; missing
+                        // ones are simply left out.
                         HicMemberFilenameMap case_files = HicUtility.GetMemberFilenameMap();
                         foreach (string ext in extensions)
                         {
                             String member = case_id + ext;
-                            String file = Path.Combine(ext_path, member);
+                            String file = Path.Combine(ext_path, Path.GetFileNameWithoutExtension(ext_file) + ext);
                             if (File.Exists(file))
                             {
                                 case_files.Add(file, member);
