@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 
@@ -42,7 +43,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
 						throw new LanmeBexException("HS1 patient data file cut short in the samples");
 					}
 					channels[c] = new byte[4 + samples.Length];
-					head.CopyTo(channels[c], 0);
+					Array.Copy(head, channels[c], 4);
 					samples.CopyTo(channels[c], 4);
 				}
 			}

@@ -113,6 +113,8 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                         filename = null;
                         return true;
                     } catch (AlreadyExistException e0) {
+                        // The archive is not this import's, so the finally block must leave it.
+                        filename = null;
                         AlreadyExistException e = new AlreadyExistException(e0, "case {0} already exists in local store {1}", case_id, data_store.Path);
                         TraceLog.LogException(e);
                         throw e;

@@ -60,7 +60,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
 				{
 					factory(header, ev_data);
 				}
-				catch (LanmeBexException ex)
+				catch (Exception ex)
 				{
 					TraceLog.LogWarning("HS1 record {0} left out: {1}", header.OpCode, ex.Message);
 				}
