@@ -96,7 +96,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
 						}
 						else
 						{
-							ev = new ModeSwitchEvent(MonitorEventType.modeSwitch);
+							ev = new MonitorEvent(MonitorEventType.modeSwitch);
 							ev.IsInternalEvent = true;
 						}
 					}
