@@ -4,6 +4,12 @@ namespace Zentevik.LanmeBex.DataSDK.Obex
 {
 	internal static class HeaderSelector
 	{
-		public static Predicate<Header> Selector(byte header_id) { throw new NotImplementedYetException(); }
+		/// <summary>
+		/// Matches the headers with the given id.
+		/// </summary>
+		public static Predicate<Header> Selector(byte header_id)
+		{
+			return delegate(Header hdr) { return hdr.HeaderId == header_id; };
+		}
 	}
 }
