@@ -1,5 +1,3 @@
-using Zentevik.LanmeBex.DataSDK.Impl;
-
 namespace Zentevik.LanmeBex.DataSDK
 {
 	public enum MonitorEventType
@@ -52,5 +50,12 @@ namespace Zentevik.LanmeBex.DataSDK
 		startofAudio,
 		startofECG,
 		startofSegment,
+		patientAgeType = 253,
+		cartridge,
+		padConnector,
+		modeSwitch,
+		training,
+		goodContact,
+		zRangeChange,
 	}
 }
