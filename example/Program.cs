@@ -1,6 +1,4 @@
 using System;
-using System.Reflection;
-using Zentevik.LanmeBex.DataSDK.HS1;
 
 namespace LanmeBexExample
 {
@@ -30,12 +28,12 @@ namespace LanmeBexExample
 		{
 			if (args.Length != 2)
 				return Usage();
-			HS1ConfigurationBase config;
-			CommErrorCode code = ReadConfiguration(args[1], out config);
+			Zentevik.LanmeBex.DataSDK.HS1.HS1ConfigurationBase config;
+			Zentevik.LanmeBex.DataSDK.HS1.CommErrorCode code = ReadConfiguration(args[1], out config);
 			Console.WriteLine("read: {0}", code);
 			if (config == null)
 				return 1;
-			foreach (PropertyInfo p in config.GetType().GetProperties())
+			foreach (System.Reflection.PropertyInfo p in config.GetType().GetProperties())
 				Console.WriteLine("  {0} = {1}", p.Name, p.GetValue(config, null));
 			return 0;
 		}
@@ -48,43 +46,43 @@ namespace LanmeBexExample
 		{
 			if (args.Length != 4)
 				return Usage();
-			HS1ConfigurationBase config;
-			if (ReadConfiguration(args[1], out config) != CommErrorCode.SUCCESS || config == null)
+			Zentevik.LanmeBex.DataSDK.HS1.HS1ConfigurationBase config;
+			if (ReadConfiguration(args[1], out config) != Zentevik.LanmeBex.DataSDK.HS1.CommErrorCode.SUCCESS || config == null)
 				return ConfigGet(new string[] { "config-get", args[1] });
 
-			PropertyInfo p = config.GetType().GetProperty(args[2]);
+			System.Reflection.PropertyInfo p = config.GetType().GetProperty(args[2]);
 			object value = p.PropertyType.IsEnum ? Enum.Parse(p.PropertyType, args[3], true) : Convert.ChangeType(args[3], p.PropertyType);
 			p.SetValue(config, value, null);
 
-			HS1BaseDevice device = Device(args[1]);
-			CommErrorCode code = device is BrightG5Device
-				? ((BrightG5Device)device).SetDeviceConfiguration((G5Configuration)config)
+			Zentevik.LanmeBex.DataSDK.HS1.HS1BaseDevice device = Device(args[1]);
+			Zentevik.LanmeBex.DataSDK.HS1.CommErrorCode code = device is Zentevik.LanmeBex.DataSDK.HS1.BrightG5Device
+				? ((Zentevik.LanmeBex.DataSDK.HS1.BrightG5Device)device).SetDeviceConfiguration((Zentevik.LanmeBex.DataSDK.HS1.G5Configuration)config)
 				: device.SetConfigurationToDevice(config);
 			Console.WriteLine("write: {0}", code);
-			return code == CommErrorCode.SUCCESS ? ConfigGet(new string[] { "config-get", args[1] }) : 1;
+			return code == Zentevik.LanmeBex.DataSDK.HS1.CommErrorCode.SUCCESS ? ConfigGet(new string[] { "config-get", args[1] }) : 1;
 		}
 
-		private static CommErrorCode ReadConfiguration(string kind, out HS1ConfigurationBase config)
+		private static Zentevik.LanmeBex.DataSDK.HS1.CommErrorCode ReadConfiguration(string kind, out Zentevik.LanmeBex.DataSDK.HS1.HS1ConfigurationBase config)
 		{
-			HS1BaseDevice device = Device(kind);
+			Zentevik.LanmeBex.DataSDK.HS1.HS1BaseDevice device = Device(kind);
 			Console.WriteLine("device: {0}", device.DeviceName);
-			if (device is BrightG5Device)
+			if (device is Zentevik.LanmeBex.DataSDK.HS1.BrightG5Device)
 			{
-				G5Configuration g5;
-				CommErrorCode code = ((BrightG5Device)device).GetDeviceConfiguration(out g5);
+				Zentevik.LanmeBex.DataSDK.HS1.G5Configuration g5;
+				Zentevik.LanmeBex.DataSDK.HS1.CommErrorCode code = ((Zentevik.LanmeBex.DataSDK.HS1.BrightG5Device)device).GetDeviceConfiguration(out g5);
 				config = g5;
 				return code;
 			}
 			return device.GetConfigurationFromDevice(out config);
 		}
 
-		private static HS1BaseDevice Device(string kind)
+		private static Zentevik.LanmeBex.DataSDK.HS1.HS1BaseDevice Device(string kind)
 		{
 			switch (kind)
 			{
-				case "hs1": return new HS1Device();
-				case "hs1a": return new HS1aDevice();
-				case "g5": return new BrightG5Device();
+				case "hs1": return new Zentevik.LanmeBex.DataSDK.HS1.HS1Device();
+				case "hs1a": return new Zentevik.LanmeBex.DataSDK.HS1.HS1aDevice();
+				case "g5": return new Zentevik.LanmeBex.DataSDK.HS1.BrightG5Device();
 				default: throw new ArgumentException("device kind is hs1, hs1a or g5");
 			}
 		}
