@@ -47,12 +47,17 @@ namespace Zentevik.LanmeBex.DataSDK.ErXml
 			mParams.Add(new eventListEvtParam { type = XmlName(flag) });
 		}
 
+		/// <summary>
+		/// The unit is written when the measurement is a Measurement, which knows it.
+		/// </summary>
 		public void Add(IMeasurement m)
 		{
+			Measurement with_unit = m as Measurement;
 			mParams.Add(new eventListEvtParam
 				{
 					type = m.TypeOfMeasurement.ToString(),
-					value = m.DecimalValue.ToString(CultureInfo.InvariantCulture)
+					value = m.DecimalValue.ToString(CultureInfo.InvariantCulture),
+					unit = with_unit == null ? null : with_unit.Unit.ToString()
 				});
 		}
 

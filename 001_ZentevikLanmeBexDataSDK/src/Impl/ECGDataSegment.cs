@@ -131,8 +131,43 @@ namespace Zentevik.LanmeBex.DataSDK.Impl
 			return GetData(offset, data.Length, ref data, 0);
 		}
 
-		public virtual long SerializeECGData(IErXmlFileSet fileset, out string file_name) { throw new NotImplementedYetException(); }
-		protected virtual long SerializeECGData(IErXmlFileSet fileset, string file_extension, out string file_name) { throw new NotImplementedYetException(); }
+		/// <summary>
+		/// Writes the samples into the file set as a ".dat" file; see the overload.
+		/// </summary>
+		public virtual long SerializeECGData(IErXmlFileSet fileset, out string file_name)
+		{
+			return SerializeECGData(fileset, "dat", out file_name);
+		}
+
+		/// <summary>
+		/// Writes the samples as 16-bit values in the order BigEndian gives to a file named
+		/// channel-segment-lead-start.file_extension; a segment without samples writes no file.
+		/// Returns the bytes written.
+		/// </summary>
+		protected virtual long SerializeECGData(IErXmlFileSet fileset, string file_extension, out string file_name)
+		{
+			file_name = string.Format("{0}-{1}-{2}-{3}.{4}", mChannelID, mSegmentID, mLeadID, mStartTime, file_extension);
+			int[] data;
+			int n_samples = GetData(0, mNSamples, out data);
+			if (n_samples <= 0)
+			{
+				return 0;
+			}
+			bool big_endian = BigEndian;
+			byte[] bytes = new byte[2 * n_samples];
+			for (int i = 0; i < n_samples; i++)
+			{
+				byte hi = (byte)(data[i] >> 8);
+				byte lo = (byte)data[i];
+				bytes[2 * i] = big_endian ? hi : lo;
+				bytes[2 * i + 1] = big_endian ? lo : hi;
+			}
+			using (Stream s = fileset.CreateFile(file_name))
+			{
+				s.Write(bytes, 0, bytes.Length);
+			}
+			return bytes.Length;
+		}
 
 		/// <summary>
 		/// Refuses a negative offset or count, a missing buffer or one too small for count samples
