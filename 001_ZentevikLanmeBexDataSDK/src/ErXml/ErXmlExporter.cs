@@ -25,13 +25,18 @@ namespace Zentevik.LanmeBex.DataSDK.ErXml
 			IErXmlFileSet fileset = new ErXmlFolder(folder);
 
 			IDeviceInfo device_info = incident_case.DeviceInfo;
+			// Versions and language are known to DeviceInfo only.
+			DeviceInfo versions = device_info as DeviceInfo ?? new DeviceInfo();
 			Write(fileset, IndexFileName, new deviceData
 				{
 					deviceInfo = new deviceDataDeviceInfo
 						{
 							deviceName = device_info.DeviceName,
 							model = device_info.Model,
-							serialNumber = device_info.SerialNumber
+							serialNumber = device_info.SerialNumber,
+							hardwareVersion = versions.HardwareVersion,
+							softwareVersion = versions.SoftwareVersion,
+							language = versions.Language
 						},
 					use = new deviceDataUse
 						{
