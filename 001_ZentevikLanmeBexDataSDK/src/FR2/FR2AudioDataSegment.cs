@@ -9,7 +9,7 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 	/// Sound recorded by an FR2 between two times of its case: 8-bit samples at SampleRate,
 	/// read from the audio member (.d10) of the case, starting at a file offset.
 	/// </summary>
-	internal class FR2AudioDataSegment
+	internal class FR2AudioDataSegment : IAudioDataSegment
 	{
 		public const string FilenameExtension = ".d10";
 		public const int SampleRate = 8000;
