@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 
 using Zentevik.LanmeBex.DataSDK.Common;
 using Zentevik.LanmeBex.DataSDK.Impl;
@@ -61,7 +60,7 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 		/// </summary>
 		public MonitorEventCollection DecodeEvents(Stream ev_stream)
 		{
-			List<IMonitorEvent> events = new List<IMonitorEvent>();
+			MonitorEventCollection events = new MonitorEventCollection();
 			List<FR2StartAudioEvent> pending_audio = new List<FR2StartAudioEvent>();
 			DateTime epoch = IncidentCase.InvalidTime;
 			FR2PowerCycleEvent use = null;
@@ -151,10 +150,9 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 				data = new byte[RecordLength];
 			}
 
-			MonitorEventCollection result = new MonitorEventCollection();
-			// OrderBy keeps records of equal time in file order.
-			result.AddRange( events.OrderBy( e => e.Milliseconds));
-			return result;
+			// Sort keeps records of equal time in file order.
+			events.Sort();
+			return events;
 		}
 	}
 }
