@@ -6,17 +6,16 @@ using Zentevik.LanmeBex.DataSDK.Common;
 namespace Zentevik.LanmeBex.DataSDK.FR2
 {
 	/// <summary>
-	/// Sound recorded by an FR2 between two times of its case: 8-bit samples at SampleRate,
+	/// Sound recorded by an FR2 between two times of its case: 8-bit samples at SamplesPerSecond,
 	/// read from the audio member (.d10) of the case, starting at a file offset.
 	/// </summary>
 	internal class FR2AudioDataSegment : IAudioDataSegment
 	{
 		public const string FilenameExtension = ".d10";
-		public const int SampleRate = 8000;
+		public const int SamplesPerSecond = 8000;
 
 		private FR2IncidentCase mCase;
 		private string mFilename;
-		private int mSegmentID;
 		private int mStartTime;
 		private int mEndTime;
 		private int mFileOffset;
@@ -30,23 +29,21 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 			}
 			mFilename = ms[0];
 			mCase = incident_case;
-			mSegmentID = segment_id;
 			mStartTime = start_msec;
 			mEndTime = end_msec;
 			mFileOffset = file_offset;
 		}
 
-		public int SegmentID { get { return mSegmentID; } }
 		public int StartTime { get { return mStartTime; } }
 		public int EndTime { get { return mEndTime; } }
-		public int FileOffset { get { return mFileOffset; } }
+		public int SampleRate { get { return SamplesPerSecond; } }
 
 		/// <summary>
 		/// Bytes of sound between start and end; one byte per sample.
 		/// </summary>
 		public int DataLength
 		{
-			get { return (int)((long)(mEndTime - mStartTime) * SampleRate / 1000); }
+			get { return (int)((long)(mEndTime - mStartTime) * SamplesPerSecond / 1000); }
 		}
 
 		/// <summary>
