@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Xunit;
+using Zentevik.LanmeBex.DataSDK.ErXml;
+using Zentevik.LanmeBex.DataSDK.Tests.XL;
+
+namespace Zentevik.LanmeBex.DataSDK.Tests.ErXml
+{
+	/// <summary>
+	/// Export a case opened through CaseLoader and read the written files back.
+	/// </summary>
+	public class ErXmlExportTests
+	{
+		private static T Read<T>(string folder, string file)
+		{
+			using (Stream s = File.OpenRead(Path.Combine(folder, file)))
+			{
+				return Deserializer.Deserialize<T>(s);
+			}
+		}
+
+		[Fact]
+		public void OpenedXLCaseIsExportedWithItsDeviceEventsAndSamples()
+		{
+			using (XLFiles files = new XLFiles())
+			{
+				files.Write("inc1", "Heartstream XL", true, XLFiles.Samples(10, -20, 30, -40),
+					XLFiles.Sos(1000, 0, 2, 0), XLFiles.Shock(1500, 150, 80));
+				string folder = Path.Combine(files.Dir, "export");
+
+				ErXmlExporter.Export(files.ImportAndOpen(), folder);
+
+				deviceData index = Read<deviceData>(folder, "Index.xml");
+				Assert.Equal("SN1", index.deviceInfo.serialNumber);
+				Assert.Equal("case", index.use.id);
+				Assert.Equal(new DateTime(2019, 3, 4, 5, 6, 7), index.use.realStartTime);
+
+				eventListEvt shock = Read<eventList>(folder, index.use.eventFile).evt.Single(e => e.type == "Shock");
+				Assert.Equal(1500, shock.time);
+				Assert.Equal(150, shock.GetMRxMeasurementParam(MeasurementType.energy).DecimalValue);
+				Assert.Equal(80, shock.GetMRxMeasurementParam(MeasurementType.ptImpedance).DecimalValue);
+
+				waveFormListWaveForm wf = Read<waveFormList>(folder, index.use.waveFormFile).waveForm.Single();
+				Assert.Equal(1000, wf.startTime);
+				byte[] bytes = File.ReadAllBytes(Path.Combine(folder, wf.file));
+				short[] samples = Enumerable.Range(0, wf.samples)
+					.Select(i => wf.bigEndian ? (short)(bytes[2 * i] << 8 | bytes[2 * i + 1]) : BitConverter.ToInt16(bytes, 2 * i))
+					.ToArray();
+				Assert.Equal(new short[] { 10, -20, 30, -40 }, samples);
+			}
+		}
+	}
+}
