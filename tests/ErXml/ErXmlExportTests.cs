@@ -30,11 +30,13 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.ErXml
 					XLFiles.Sos(1000, 0, 2, 0), XLFiles.Shock(1500, 150, 80));
 				string folder = Path.Combine(files.Dir, "export");
 
-				ErXmlExporter.Export(files.ImportAndOpen(), folder);
+				IIncidentCase opened = files.ImportAndOpen();
+
+				ErXmlExporter.Export(opened, folder);
 
 				deviceData index = Read<deviceData>(folder, "Index.xml");
 				Assert.Equal("SN1", index.deviceInfo.serialNumber);
-				Assert.Equal("case", index.use.id);
+				Assert.Equal(opened.IncidentCaseId, index.use.id);
 				Assert.Equal(new DateTime(2019, 3, 4, 5, 6, 7), index.use.realStartTime);
 
 				eventListEvt shock = Read<eventList>(folder, index.use.eventFile).evt.Single(e => e.type == "Shock");
