@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
@@ -41,7 +42,9 @@ namespace Zentevik.LanmeBex.DataSDK.ErXml
 					use = new deviceDataUse
 						{
 							id = incident_case.IncidentCaseId,
-							realStartTime = incident_case.StartTime,
+							// Written as the clock shows it, without an offset that a reader
+							// would turn into its own local time.
+							realStartTime = DateTime.SpecifyKind(incident_case.StartTime, DateTimeKind.Unspecified),
 							eventFile = EventFileName,
 							waveFormFile = WaveFormFileName
 						}
