@@ -23,6 +23,7 @@ namespace LanmeBexExample
 				case "convert": return args.Length < 3 ? Usage() : ConvertTo(args[1], args[2]);
 				case "config-get": return ConfigGet(args);
 				case "config-set": return ConfigSet(args);
+				case "export": return args.Length < 3 ? Usage() : Export(args[1], args[2]);
 				default:
 					return Usage();
 			}
@@ -180,6 +181,22 @@ namespace LanmeBexExample
 				case "g5": return new Zentevik.LanmeBex.DataSDK.HS1.BrightG5Device();
 				default: throw new ArgumentException("device kind is hs1, hs1a or g5");
 			}
+		}
+
+		/// <summary>
+		/// Opens a stored case and writes it into folder as ErXml.
+		/// </summary>
+		private static int Export(string archive, string folder)
+		{
+			IIncidentCase c = CaseLoader.LoadIncidentCase(archive);
+			if (c == null)
+			{
+				Console.Error.WriteLine("{0}: no device loader accepts it", archive);
+				return 1;
+			}
+			Zentevik.LanmeBex.DataSDK.ErXml.ErXmlExporter.Export(c, folder);
+			Console.WriteLine("case {0}: {1} events, {2} segments written to {3}", c.IncidentCaseId, c.Events.Count, c.ECGDataSegments.Count, folder);
+			return 0;
 		}
 
 		private static int Usage()
