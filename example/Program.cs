@@ -20,6 +20,7 @@ namespace LanmeBexExample
 				case "find": return args.Length < 2 ? Usage() : Find(args[1], args.Length > 2 ? int.Parse(args[2]) : 1);
 				case "import": return args.Length < 3 ? Usage() : Import(args[1], args[2]);
 				case "open": return args.Length < 2 ? Usage() : Open(args[1]);
+				case "audio": return args.Length < 2 ? Usage() : Audio(args[1]);
 				default:
 					return Usage();
 			}
@@ -99,6 +100,24 @@ namespace LanmeBexExample
 				Console.WriteLine("  {0,9} ms  {1} {2} {3}", t.Milliseconds, t.Value.TypeOfMeasurement, t.Value.DecimalValue, t.Value.Unit);
 			}
 			Console.WriteLine("audio segments: {0}", c.AudioSegments.Count);
+			return 0;
+		}
+
+		/// <summary>
+		/// Prints the audio segments of a stored case: their times and the sound they hold.
+		/// </summary>
+		private static int Audio(string archive)
+		{
+			IIncidentCase c = CaseLoader.LoadIncidentCase(archive);
+			if (c == null)
+			{
+				Console.Error.WriteLine("{0}: no device loader accepts it", archive);
+				return 1;
+			}
+			foreach (IAudioDataSegment a in c.AudioSegments)
+			{
+				Console.WriteLine("{0,9} ms to {1,9} ms  {2} bytes at {3} Hz", a.StartTime, a.EndTime, a.GetData().Length, a.SampleRate);
+			}
 			return 0;
 		}
 

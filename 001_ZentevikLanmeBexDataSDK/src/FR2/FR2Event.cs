@@ -116,10 +116,10 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 						ev = new ChargeEvent( MonitorEventType.endPreCharge);
 						break;
 					case StartFullCharge:
-						ev = new ChargeEvent( MonitorEventType.startFullCharge);
-						break;
 					case EndFullCharge:
-						ev = new ChargeEvent( MonitorEventType.endFullCharge);
+						// A full charge is for the nominal shock: 150 J, or 50 J through pediatric pads.
+						ev = new ChargeEvent( data[0] == StartFullCharge ? MonitorEventType.startFullCharge : MonitorEventType.endFullCharge,
+											  new Measurement( mWithPediatricPads ? 50 : 150, MeasurementUnit.joules, MeasurementType.energy));
 						break;
 					case ShockDecision:
 						ev = new MonitorEvent( MonitorEventType.shockDecision);
