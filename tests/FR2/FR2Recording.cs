@@ -92,7 +92,8 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.FR2
 		}
 
 		/// <summary>
-		/// Finds the recording in dir, imports it into a store beside it and opens the archive.
+		/// Finds the recording in dir, imports it into a store beside it (a second time fails) and
+		/// opens the archive.
 		/// </summary>
 		public static IIncidentCase Open(string dir, bool? pediatric = null)
 		{
@@ -103,6 +104,7 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.FR2
 			string store = dir + "-store";
 			Directory.CreateDirectory(store);
 			Assert.True(found[0].Load(new LocalFileDataStore(store), "case1"));
+			Assert.Throws<AlreadyExistException>(() => found[0].Load(new LocalFileDataStore(store), "case1"));
 			return CaseLoader.LoadIncidentCase(Path.Combine(store, "case1" + LocalFileDataStore.FILE_EXT));
 		}
 	}

@@ -59,16 +59,17 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 		}
 
 		/// <summary>
-		/// The sound samples of this segment, fewer than DataLength when the file ends before.
+		/// The sound samples of this segment, fewer than DataLength (or none) when the file ends
+		/// before.
 		/// </summary>
 		public byte[] GetData()
 		{
 			using (Stream s = mCase.SubDataStream( mFilename))
 			{
-				IoUtil.Seek( s, mFileOffset);
-				byte[] data = new byte[ DataLength];
-				int n = IoUtil.Read( s, data);
-				if (n < data.Length) Array.Resize( ref data, n);
+				byte[] upto_end = new byte[ mFileOffset + DataLength];
+				int n = Math.Max( 0, IoUtil.Read( s, upto_end) - mFileOffset);
+				byte[] data = new byte[ n];
+				Array.Copy( upto_end, mFileOffset, data, 0, n);
 				return data;
 			}
 		}
