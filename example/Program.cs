@@ -24,6 +24,7 @@ namespace LanmeBexExample
 				case "config-get": return ConfigGet(args);
 				case "config-set": return ConfigSet(args);
 				case "export": return args.Length < 3 ? Usage() : Export(args[1], args[2]);
+				case "audio": return args.Length < 2 ? Usage() : Audio(args[1]);
 				default:
 					return Usage();
 			}
@@ -196,6 +197,24 @@ namespace LanmeBexExample
 			}
 			Zentevik.LanmeBex.DataSDK.ErXml.ErXmlExporter.Export(c, folder);
 			Console.WriteLine("case {0}: {1} events, {2} segments written to {3}", c.IncidentCaseId, c.Events.Count, c.ECGDataSegments.Count, folder);
+			return 0;
+		}
+
+		/// <summary>
+		/// Prints the audio segments of a stored case: their times and the sound they hold.
+		/// </summary>
+		private static int Audio(string archive)
+		{
+			IIncidentCase c = CaseLoader.LoadIncidentCase(archive);
+			if (c == null)
+			{
+				Console.Error.WriteLine("{0}: no device loader accepts it", archive);
+				return 1;
+			}
+			foreach (IAudioDataSegment a in c.AudioSegments)
+			{
+				Console.WriteLine("{0,9} ms to {1,9} ms  {2} bytes at {3} Hz", a.StartTime, a.EndTime, a.GetData().Length, a.SampleRate);
+			}
 			return 0;
 		}
 
