@@ -1,6 +1,10 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using Zentevik.LanmeBex.DataSDK;
+using Zentevik.LanmeBex.DataSDK.ECGRendering;
 using Zentevik.LanmeBex.DataSDK.Impl;
 
 namespace LanmeBexExample
@@ -20,6 +24,7 @@ namespace LanmeBexExample
 				case "find": return args.Length < 2 ? Usage() : Find(args[1], args.Length > 2 ? int.Parse(args[2]) : 1);
 				case "import": return args.Length < 3 ? Usage() : Import(args[1], args[2]);
 				case "open": return args.Length < 2 ? Usage() : Open(args[1]);
+				case "strip": return args.Length < 4 ? Usage() : Strip(args[1], int.Parse(args[2]), args[3]);
 				default:
 					return Usage();
 			}
@@ -99,6 +104,33 @@ namespace LanmeBexExample
 				Console.WriteLine("  {0,9} ms  {1} {2} {3}", t.Milliseconds, t.Value.TypeOfMeasurement, t.Value.DecimalValue, t.Value.Unit);
 			}
 			Console.WriteLine("audio segments: {0}", c.AudioSegments.Count);
+			return 0;
+		}
+
+		/// <summary>
+		/// Draws one channel of a stored case, all its segments, as 25 cm strips to a PNG at 200 dpi.
+		/// </summary>
+		private static int Strip(string archive, int channel, string png)
+		{
+			IIncidentCase c = CaseLoader.LoadIncidentCase(archive);
+			ECGDataSegmentCollection segments = c == null ? null : c.ECGDataSegments.Select(s => s.ChannelID == channel);
+			if (segments == null || segments.Count == 0)
+			{
+				Console.Error.WriteLine("{0}: no ECG on channel {1}", archive, channel);
+				return 1;
+			}
+			TimeRange range = new TimeRange(segments.Min(s => s.StartTime), segments.Max(s => s.EndTime));
+			using (ECGStrip strip = new ECGStrip(c.ECGDataSegments, c.Events, channel, range, c.StartTime, new SeparateSegments(250) { ShowWallClockTime = true }))
+			using (Bitmap bitmap = new Bitmap((int)Math.Ceiling(strip.SizeMM.Width * 200 / 25.4), (int)Math.Ceiling(strip.SizeMM.Height * 200 / 25.4)))
+			{
+				bitmap.SetResolution(200, 200);
+				using (Graphics gc = Graphics.FromImage(bitmap))
+				{
+					gc.Clear(Color.White);
+					strip.OnPaint(gc, new RectangleF(PointF.Empty, strip.SizeMM));
+				}
+				bitmap.Save(png, ImageFormat.Png);
+			}
 			return 0;
 		}
 

@@ -605,42 +605,18 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
                               StringAlignment h_alignment, 
                               StringAlignment v_alignment)
         {
-            // The text size is measured in the current page units (mm), so the alignment offsets
-            // below are in world millimetres.
-            SizeF size = gc.MeasureString(text, font); // 100% accurate size.
-            switch (h_alignment)
-            {
-                case StringAlignment.Center:
-                    location.X -= size.Width / 2;
-                    break;
-
-                case StringAlignment.Far:
-                    location.X -= size.Width;
-                    break;
-            }
-
-
-            switch (v_alignment)
-            {
-                case StringAlignment.Far:
-                    // In world space, which points up, a far or centred vertical alignment moves
-                    // the anchor upward by the text height or half of it.
-                    location.Y += size.Height;
-                    break;
-
-                case StringAlignment.Center:
-                    location.Y += size.Height / 2;
-                    break;
-            }
-
-            // The world transform flips Y, so text drawn directly would come out upside down. The
-            // Y scale is flipped back locally and the anchor is negated to match.
-            location.Y = -location.Y; // reverse the sign because of PointF
-
             GraphicsState gs = gc.Save();
 
+            // The world transform flips Y, so text drawn directly would come out upside down. The
+            // Y scale is flipped back locally. The anchor goes into the transform and the format
+            // aligns on it, since libgdiplus takes a DrawString point and a MeasureString size in
+            // pixels whatever the page unit.
             gc.ScaleTransform(1, -1, MatrixOrder.Prepend); // convert the y axis back when drawing
-            gc.DrawString(text, font, brush, location);
+            gc.TranslateTransform(location.X, -location.Y, MatrixOrder.Prepend);
+            using (StringFormat format = new StringFormat { Alignment = h_alignment, LineAlignment = v_alignment })
+            {
+                gc.DrawString(text, font, brush, PointF.Empty, format);
+            }
 
             gc.Restore(gs);
         }
