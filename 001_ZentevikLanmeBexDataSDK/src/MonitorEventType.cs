@@ -89,5 +89,11 @@ namespace Zentevik.LanmeBex.DataSDK
 		modeManual,
 		modePacer,
 		modeMonitor,
+		cartridge,
+		padConnector,
+		modeSwitch,
+		training,
+		goodContact,
+		zRangeChange,
 	}
 }
