@@ -23,15 +23,18 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.ECGStrip
 			public int GetData(int offset, int count, out int[] data) { data = new int[0]; return 0; }
 		}
 
-		private static bool IsTrace(Bitmap bitmap, float x_mm, float y_mm)
+		/// <summary>
+		/// Whether a pixel within 0.3 mm of the point is blue (trace) or, with label, black; 10 pixels
+		/// per mm. The grid is pink and events golden.
+		/// </summary>
+		private static bool IsInk(Bitmap bitmap, float x_mm, float y_mm, bool label = false)
 		{
-			// 10 pixels per mm; the trace is blue, the grid pink, labels black and events golden.
 			for (int dx = -3; dx <= 3; dx++)
 			{
 				for (int dy = -3; dy <= 3; dy++)
 				{
 					Color c = bitmap.GetPixel((int)(x_mm * 10) + dx, (int)(y_mm * 10) + dy);
-					if (c.B > 150 && c.R < 100 && c.G < 100)
+					if (c.R < 100 && c.G < 100 && (label ? c.B < 100 : c.B > 150))
 					{
 						return true;
 					}
@@ -62,12 +65,14 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.ECGStrip
 
 					// The grid starts at (12, 2) mm, 40 ms per mm; +2 mV is its top and 10 mm is 1 mV.
 					Func<int, float> x = ms => 12F + ms / 40F;
-					Assert.True(IsTrace(bitmap, x(1500), 12F));
-					Assert.True(IsTrace(bitmap, x(2500), 32F));
-					Assert.False(IsTrace(bitmap, x(2500), 12F));
-					Assert.False(IsTrace(bitmap, x(1500), 32F));
-					Assert.False(IsTrace(bitmap, x(500), 22F));
-					Assert.False(IsTrace(bitmap, x(3500), 22F));
+					Assert.True(IsInk(bitmap, x(1500), 12F));
+					Assert.True(IsInk(bitmap, x(2500), 32F));
+					Assert.False(IsInk(bitmap, x(2500), 12F));
+					Assert.False(IsInk(bitmap, x(1500), 32F));
+					Assert.False(IsInk(bitmap, x(500), 22F));
+					Assert.False(IsInk(bitmap, x(3500), 22F));
+					// The time label of second 1 is centred under its tick, 2 mm below the grid.
+					Assert.True(IsInk(bitmap, x(1000), 44.5F, true));
 				}
 			}
 		}
