@@ -2,6 +2,10 @@ using System;
 using System.IO;
 using Zentevik.LanmeBex.DataSDK;
 using Zentevik.LanmeBex.DataSDK.Impl;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Linq;
+using Zentevik.LanmeBex.DataSDK.ECGRendering;
 
 namespace LanmeBexExample
 {
@@ -25,6 +29,7 @@ namespace LanmeBexExample
 				case "config-set": return ConfigSet(args);
 				case "export": return args.Length < 3 ? Usage() : Export(args[1], args[2]);
 				case "audio": return args.Length < 2 ? Usage() : Audio(args[1]);
+				case "strip": return args.Length < 4 ? Usage() : Strip(args[1], int.Parse(args[2]), args[3]);
 				default:
 					return Usage();
 			}
@@ -214,6 +219,33 @@ namespace LanmeBexExample
 			foreach (IAudioDataSegment a in c.AudioSegments)
 			{
 				Console.WriteLine("{0,9} ms to {1,9} ms  {2} bytes at {3} Hz", a.StartTime, a.EndTime, a.GetData().Length, a.SampleRate);
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// Draws one channel of a stored case, all its segments, as 25 cm strips to a PNG at 200 dpi.
+		/// </summary>
+		private static int Strip(string archive, int channel, string png)
+		{
+			IIncidentCase c = CaseLoader.LoadIncidentCase(archive);
+			ECGDataSegmentCollection segments = c == null ? null : c.ECGDataSegments.Select(s => s.ChannelID == channel);
+			if (segments == null || segments.Count == 0)
+			{
+				Console.Error.WriteLine("{0}: no ECG on channel {1}", archive, channel);
+				return 1;
+			}
+			TimeRange range = new TimeRange(segments.Min(s => s.StartTime), segments.Max(s => s.EndTime));
+			using (ECGStrip strip = new ECGStrip(c.ECGDataSegments, c.Events, channel, range, c.StartTime, new SeparateSegments(250) { ShowWallClockTime = true }))
+			using (Bitmap bitmap = new Bitmap((int)Math.Ceiling(strip.SizeMM.Width * 200 / 25.4), (int)Math.Ceiling(strip.SizeMM.Height * 200 / 25.4)))
+			{
+				bitmap.SetResolution(200, 200);
+				using (Graphics gc = Graphics.FromImage(bitmap))
+				{
+					gc.Clear(Color.White);
+					strip.OnPaint(gc, new RectangleF(PointF.Empty, strip.SizeMM));
+				}
+				bitmap.Save(png, ImageFormat.Png);
 			}
 			return 0;
 		}
