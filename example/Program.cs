@@ -20,6 +20,7 @@ namespace LanmeBexExample
 				case "find": return args.Length < 2 ? Usage() : Find(args[1], args.Length > 2 ? int.Parse(args[2]) : 1);
 				case "import": return args.Length < 3 ? Usage() : Import(args[1], args[2]);
 				case "open": return args.Length < 2 ? Usage() : Open(args[1]);
+				case "export": return Export(args);
 				default:
 					return Usage();
 			}
@@ -99,6 +100,25 @@ namespace LanmeBexExample
 				Console.WriteLine("  {0,9} ms  {1} {2} {3}", t.Milliseconds, t.Value.TypeOfMeasurement, t.Value.DecimalValue, t.Value.Unit);
 			}
 			Console.WriteLine("audio segments: {0}", c.AudioSegments.Count);
+			return 0;
+		}
+
+		/// <summary>
+		/// export &lt;archive&gt; &lt;folder&gt;: opens a stored case and writes it into folder as ErXml.
+		/// </summary>
+		private static int Export(string[] args)
+		{
+			if (args.Length != 3)
+				return Usage();
+			Zentevik.LanmeBex.DataSDK.IIncidentCase incident_case = Zentevik.LanmeBex.DataSDK.CaseLoader.LoadIncidentCase(args[1]);
+			if (incident_case == null)
+			{
+				Console.Error.WriteLine("no loader opens {0}", args[1]);
+				return 1;
+			}
+			Zentevik.LanmeBex.DataSDK.ErXml.ErXmlExporter.Export(incident_case, args[2]);
+			Console.WriteLine("{0}: {1} events, {2} segments written to {3}", incident_case.IncidentCaseId,
+				incident_case.Events.Count, incident_case.ECGDataSegments.Count, args[2]);
 			return 0;
 		}
 
