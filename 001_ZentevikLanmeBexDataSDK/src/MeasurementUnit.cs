@@ -8,5 +8,8 @@ namespace Zentevik.LanmeBex.DataSDK
 		microAmp,
 		ohms,
 		percent,
+		mmHg,
+		rpm,
+		degC,
 	}
 }

@@ -51,5 +51,11 @@ namespace Zentevik.LanmeBex.DataSDK
 		startofECG,
 		startofSegment,
 		patientAgeType = 253,
+		ecg12LeadAcquired,
+		ecg12LeadDeleted,
+		cprLeaningFeedbackLevel2,
+		cprPressDeeperLevel2,
+		cprPressFasterRateLevel2,
+		cprPressSlowerRateLevel2,
 	}
 }

@@ -3,8 +3,16 @@ using Zentevik.LanmeBex.DataSDK.ErXml;
 
 namespace Zentevik.LanmeBex.DataSDK.ErXmlDevice
 {
+	/// <summary>
+	/// The recording device as the index file (deviceData/deviceInfo) names it.
+	/// </summary>
 	public class ErXmlDeviceInfo : DeviceInfo
 	{
-		public ErXmlDeviceInfo(deviceDataDeviceInfo device_info) { throw new NotImplementedYetException(); }
+		public ErXmlDeviceInfo(deviceDataDeviceInfo device_info)
+		{
+			mDeviceName = device_info.deviceName;
+			mModel = device_info.model;
+			mSerialNumber = device_info.serialNumber;
+		}
 	}
 }

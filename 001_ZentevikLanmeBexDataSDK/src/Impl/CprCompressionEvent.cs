@@ -2,8 +2,14 @@ using Zentevik.LanmeBex.DataSDK.ErXml;
 
 namespace Zentevik.LanmeBex.DataSDK.Impl
 {
-	internal class CprCompressionEvent : MonitorEvent
+	/// <summary>
+	/// A chest compression, with the params the device measured for it.
+	/// </summary>
+	internal class CprCompressionEvent : CprEvent
 	{
-		public CprCompressionEvent(eventListEvt evt) { throw new NotImplementedYetException(); }
+		public CprCompressionEvent(eventListEvt evt)
+			: base(MonitorEventType.cprCompEvent, evt)
+		{
+		}
 	}
 }

@@ -1,7 +1,56 @@
+using System;
+using System.IO;
+using Zentevik.LanmeBex.DataSDK.ErXml;
+using Zentevik.LanmeBex.DataSDK.ErXmlDevice;
+
 namespace Zentevik.LanmeBex.DataSDK.MRx
 {
-	internal class MRxCaseCandidate
+	/// <summary>
+	/// An MRx recording found as a folder holding its index file.
+	/// </summary>
+	internal class MRxCaseCandidate : ErXmlDeviceCaseCandidate
 	{
-		public static ICaseCandidate CreateInstance(string path, ICaseLoader case_loader) { throw new NotImplementedYetException(); }
+		private MRxCaseCandidate(string case_id, string path, ICaseLoader case_loader, IDeviceInfo device_info)
+			: base(case_id, path, case_loader, device_info)
+		{
+		}
+
+		public override string Source
+		{
+			get { return "MRx"; }
+		}
+
+		/// <summary>
+		/// Null when path holds no index, or one of another device or without a case id.
+		/// </summary>
+		public static ICaseCandidate CreateInstance(string path, ICaseLoader case_loader)
+		{
+			string index_file = Path.Combine(path, mIndexFileName);
+			if (!File.Exists(index_file))
+			{
+				return null;
+			}
+			try
+			{
+				deviceData device_data;
+				using (FileStream s = new FileStream(index_file, FileMode.Open, FileAccess.Read))
+				{
+					device_data = Deserializer.Deserialize<deviceData>(s);
+				}
+				if (!MRxDeviceInfo.IsOfDevice(device_data.deviceInfo.deviceName) || string.IsNullOrEmpty(device_data.use.id))
+				{
+					return null;
+				}
+				return new MRxCaseCandidate(device_data.use.id, path, case_loader, new ErXmlDeviceInfo(device_data.deviceInfo))
+					{
+						IncidentTimestampByDevice = device_data.use.realStartTime
+					};
+			}
+			catch (Exception e)
+			{
+				TraceLog.LogVerbose("MRx checking for case candidate on index file {0}, exception {1}", index_file, e);
+			}
+			return null;
+		}
 	}
 }
