@@ -88,9 +88,14 @@ namespace Zentevik.LanmeBex.DataSDK
 			}
 		}
 
+		private static readonly ICaseLoader sMRxTsvCaseLoader = new MRx.MRxTsvEnabler();
+
+		/// <summary>
+		/// The loader that imports the MRx recordings found as .tsv files.
+		/// </summary>
 		public static ICaseLoader MRxTsvCaseLoader
 		{
-			get { throw new NotImplementedYetException(); }
+			get { return sMRxTsvCaseLoader; }
 		}
 	}
 }

@@ -129,19 +129,20 @@ namespace Zentevik.LanmeBex.DataSDK.ErXmlDevice
 		}
 
 		/// <summary>
-		/// The recordings in path and, down to level subfolders, below it; never null.
+		/// The recordings in path (the folder and each of its files) and, down to level subfolders,
+		/// below it; never null.
 		/// </summary>
-		public virtual CaseCandidateCollection FerretForCases(string path, int level)
+		public CaseCandidateCollection FerretForCases(string path, int level)
 		{
 			CaseCandidateCollection candidates = new CaseCandidateCollection();
 			try
 			{
 				if (level >= 0 && Directory.Exists(path))
 				{
-					ICaseCandidate candidate = CreateCaseCandidate(path);
-					if (candidate != null)
+					AddCandidate(candidates, path);
+					foreach (string file in Directory.GetFiles(path))
 					{
-						candidates.Add(candidate);
+						AddCandidate(candidates, file);
 					}
 					if (level > 0)
 					{
@@ -162,7 +163,7 @@ namespace Zentevik.LanmeBex.DataSDK.ErXmlDevice
 		#endregion
 
 		/// <summary>
-		/// The candidate of the folder path, or null when it holds no recording of the device.
+		/// The candidate of path, a folder or a file, or null when it is no recording of the device.
 		/// </summary>
 		protected virtual ICaseCandidate CreateCaseCandidate(string path)
 		{
@@ -186,6 +187,15 @@ namespace Zentevik.LanmeBex.DataSDK.ErXmlDevice
 		/// </summary>
 		protected virtual void Add12LeadDataFiles(Zentevik.LanmeBex.DataSDK.Hic.HicMemberFilenameMap file_map, string ev_file)
 		{
+		}
+
+		private void AddCandidate(CaseCandidateCollection candidates, string path)
+		{
+			ICaseCandidate candidate = CreateCaseCandidate(path);
+			if (candidate != null)
+			{
+				candidates.Add(candidate);
+			}
 		}
 
 		private static XmlAttributeSDKCollection SelectAttributes(XmlDocument doc, string name)

@@ -6,7 +6,7 @@ using Zentevik.LanmeBex.DataSDK.ErXmlDevice;
 namespace Zentevik.LanmeBex.DataSDK.MRx
 {
 	/// <summary>
-	/// An MRx recording found as a folder holding its index file.
+	/// An MRx recording found as a folder holding its index file; CreateInstance also finds .tsv files.
 	/// </summary>
 	internal class MRxCaseCandidate : ErXmlDeviceCaseCandidate
 	{
@@ -21,10 +21,15 @@ namespace Zentevik.LanmeBex.DataSDK.MRx
 		}
 
 		/// <summary>
-		/// Null when path holds no index, or one of another device or without a case id.
+		/// The candidate of a .tsv file or of a folder holding an index; null for any other path, an
+		/// index of another device or one without a case id.
 		/// </summary>
 		public static ICaseCandidate CreateInstance(string path, ICaseLoader case_loader)
 		{
+			if (File.Exists(path))
+			{
+				return string.Equals(Path.GetExtension(path), ".tsv", StringComparison.OrdinalIgnoreCase) ? MRxCaseCandidateTsv.CreateInstance(path) : null;
+			}
 			string index_file = Path.Combine(path, mIndexFileName);
 			if (!File.Exists(index_file))
 			{
