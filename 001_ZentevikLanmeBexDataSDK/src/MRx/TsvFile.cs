@@ -52,15 +52,17 @@ namespace Zentevik.LanmeBex.DataSDK.MRx
 		/// </summary>
 		public Stream GetIndexFileStream()
 		{
-			Stream index = null;
+			MemoryStream index = null;
 			ForEachFile((name, tar) =>
 				{
-					if (index == null && string.Equals(name, ErXmlDeviceCaseCandidate.mIndexFileName, StringComparison.OrdinalIgnoreCase))
+					if (!string.Equals(name, ErXmlDeviceCaseCandidate.mIndexFileName, StringComparison.OrdinalIgnoreCase))
 					{
-						index = new MemoryStream();
-						tar.CopyEntryContents(index);
-						index.Position = 0;
+						return true;
 					}
+					index = new MemoryStream();
+					tar.CopyEntryContents(index);
+					index.Position = 0;
+					return false;
 				});
 			return index;
 		}
@@ -78,13 +80,15 @@ namespace Zentevik.LanmeBex.DataSDK.MRx
 					{
 						tar.CopyEntryContents(f);
 					}
+					return true;
 				});
 		}
 
 		/// <summary>
-		/// Calls action with each file's name (without a leading "./") and the tar positioned on it.
+		/// Calls action with each file's name (without a leading "./") and the tar positioned on it,
+		/// until it returns false.
 		/// </summary>
-		private void ForEachFile(Action<string, TarInputStream> action)
+		private void ForEachFile(Func<string, TarInputStream, bool> action)
 		{
 			mFile.Position = mArchiveOffset;
 			using (TarInputStream tar = new TarInputStream(new GZipStream(mFile, CompressionMode.Decompress, true), Encoding.UTF8))
@@ -95,7 +99,10 @@ namespace Zentevik.LanmeBex.DataSDK.MRx
 					if (!entry.IsDirectory)
 					{
 						string name = entry.Name;
-						action(name.StartsWith("./") ? name.Substring(2) : name, tar);
+						if (!action(name.StartsWith("./") ? name.Substring(2) : name, tar))
+						{
+							return;
+						}
 					}
 				}
 			}
