@@ -20,7 +20,7 @@ namespace LanmeBexExample
 				case "find": return args.Length < 2 ? Usage() : Find(args[1], args.Length > 2 ? int.Parse(args[2]) : 1);
 				case "import": return args.Length < 3 ? Usage() : Import(args[1], args[2]);
 				case "open": return args.Length < 2 ? Usage() : Open(args[1]);
-				case "export": return Export(args);
+				case "export": return args.Length < 3 ? Usage() : Export(args[1], args[2]);
 				default:
 					return Usage();
 			}
@@ -104,21 +104,18 @@ namespace LanmeBexExample
 		}
 
 		/// <summary>
-		/// export &lt;archive&gt; &lt;folder&gt;: opens a stored case and writes it into folder as ErXml.
+		/// Opens a stored case and writes it into folder as ErXml.
 		/// </summary>
-		private static int Export(string[] args)
+		private static int Export(string archive, string folder)
 		{
-			if (args.Length != 3)
-				return Usage();
-			Zentevik.LanmeBex.DataSDK.IIncidentCase incident_case = Zentevik.LanmeBex.DataSDK.CaseLoader.LoadIncidentCase(args[1]);
-			if (incident_case == null)
+			IIncidentCase c = CaseLoader.LoadIncidentCase(archive);
+			if (c == null)
 			{
-				Console.Error.WriteLine("no loader opens {0}", args[1]);
+				Console.Error.WriteLine("{0}: no device loader accepts it", archive);
 				return 1;
 			}
-			Zentevik.LanmeBex.DataSDK.ErXml.ErXmlExporter.Export(incident_case, args[2]);
-			Console.WriteLine("{0}: {1} events, {2} segments written to {3}", incident_case.IncidentCaseId,
-				incident_case.Events.Count, incident_case.ECGDataSegments.Count, args[2]);
+			Zentevik.LanmeBex.DataSDK.ErXml.ErXmlExporter.Export(c, folder);
+			Console.WriteLine("case {0}: {1} events, {2} segments written to {3}", c.IncidentCaseId, c.Events.Count, c.ECGDataSegments.Count, folder);
 			return 0;
 		}
 
