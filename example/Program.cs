@@ -21,6 +21,7 @@ namespace LanmeBexExample
 				case "import": return args.Length < 3 ? Usage() : Import(args[1], args[2]);
 				case "open": return args.Length < 2 ? Usage() : Open(args[1]);
 				case "export": return args.Length < 3 ? Usage() : Export(args[1], args[2]);
+				case "convert": return args.Length < 3 ? Usage() : ConvertTo(args[1], args[2]);
 				default:
 					return Usage();
 			}
@@ -117,6 +118,17 @@ namespace LanmeBexExample
 			Zentevik.LanmeBex.DataSDK.ErXml.ErXmlExporter.Export(c, folder);
 			Console.WriteLine("case {0}: {1} events, {2} segments written to {3}", c.IncidentCaseId, c.Events.Count, c.ECGDataSegments.Count, folder);
 			return 0;
+		}
+
+		/// <summary>
+		/// Converts an encrypted 12-lead file to a Rosetta file and prints the converter's error
+		/// code (0 when converted).
+		/// </summary>
+		private static int ConvertTo(string source, string destination)
+		{
+			int code = new WelriTra.ZentevikRosettaConverter().ConvertZentevikEncrypted12Lead(source, destination);
+			Console.WriteLine("error code {0}", code);
+			return code;
 		}
 
 		private static int Usage()
