@@ -54,6 +54,7 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.ErXmlDevice
 			IIncidentCase c = CaseLoader.LoadIncidentCase(archive);
 			Assert.Equal("LanmeBex MRx", c.DeviceInfo.DeviceName);
 			Assert.Equal("SN42", c.DeviceInfo.SerialNumber);
+			Assert.Equal("B.06", c.DeviceInfo.SoftwareVersion);
 			Assert.Equal(Start, c.StartTime);
 			Assert.Equal(new[] { "Power on", "12-lead ECG acquired", "12-lead ECG acquired", "12-lead ECG deleted", "CPR ventilation" },
 				c.Events.Select(e => e.Caption));

@@ -30,7 +30,7 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.ErXmlDevice
 		{
 			Directory.CreateDirectory(Path.Combine(dir, "events"));
 			File.WriteAllText(Path.Combine(dir, "Index.xml"), "<deviceData><deviceInfo><deviceName>" + device_name + "</deviceName><model>M3</model>"
-				+ "<serialNumber>SN42</serialNumber></deviceInfo><use eventFile='events/eventList.xml' waveFormFile='waveFormList.xml'><id>" + case_id
+				+ "<serialNumber>SN42</serialNumber><softwareVersion>B.06</softwareVersion></deviceInfo><use eventFile='events/eventList.xml' waveFormFile='waveFormList.xml'><id>" + case_id
 				+ "</id><realStartTime>2021-03-04T05:06:07</realStartTime></use></deviceData>");
 			File.WriteAllText(Path.Combine(dir, "events", "eventList.xml"), "<eventList>" + evts + "</eventList>");
 			File.WriteAllText(Path.Combine(dir, "waveFormList.xml"), "<waveFormList>" + wave_forms + "</waveFormList>");

@@ -85,8 +85,17 @@ namespace Zentevik.LanmeBex.DataSDK.ErXmlDevice
 		/// Packs the index ext_file in ext_path, its event files, its waveform list with the sample
 		/// files it names and the device's 12-lead files into the archive case_id in data_store;
 		/// false when the index is gone. Throws AlreadyExistException when the case is stored.
+		/// Imports through one loader run one at a time, as mCandidateExtPath holds the one in hand.
 		/// </summary>
 		public virtual bool LoadExternalCaseData(string data_store, string ext_path, string ext_file, string case_id, DateTime? overriding_start_time, out string data_store_file)
+		{
+			lock (this)
+			{
+				return LoadCandidate(data_store, ext_path, ext_file, case_id, overriding_start_time, out data_store_file);
+			}
+		}
+
+		private bool LoadCandidate(string data_store, string ext_path, string ext_file, string case_id, DateTime? overriding_start_time, out string data_store_file)
 		{
 			data_store_file = null;
 			mCandidateExtPath = ext_path;

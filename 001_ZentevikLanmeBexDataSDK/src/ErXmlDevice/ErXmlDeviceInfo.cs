@@ -13,6 +13,9 @@ namespace Zentevik.LanmeBex.DataSDK.ErXmlDevice
 			mDeviceName = device_info.deviceName;
 			mModel = device_info.model;
 			mSerialNumber = device_info.serialNumber;
+			mHardwareVersion = device_info.hardwareVersion;
+			mSoftwareVersion = device_info.softwareVersion;
+			mLanguage = device_info.language;
 		}
 	}
 }
