@@ -95,5 +95,11 @@ namespace Zentevik.LanmeBex.DataSDK
 		training,
 		goodContact,
 		zRangeChange,
+		ecg12LeadAcquired,
+		ecg12LeadDeleted,
+		cprLeaningFeedbackLevel2,
+		cprPressDeeperLevel2,
+		cprPressFasterRateLevel2,
+		cprPressSlowerRateLevel2,
 	}
 }
