@@ -250,17 +250,6 @@ namespace LanmeBexExample
 			return 0;
 		}
 
-		/// <summary>
-		/// Converts an encrypted 12-lead file to a Rosetta file and prints the converter's error
-		/// code (0 when converted).
-		/// </summary>
-		private static int ConvertTo(string source, string destination)
-		{
-			int code = new WelriTra.ZentevikRosettaConverter().ConvertZentevikEncrypted12Lead(source, destination);
-			Console.WriteLine("error code {0}", code);
-			return code;
-		}
-
 		private static int Usage()
 		{
 			Console.Error.WriteLine("usage: LanmeBexExample.exe <command> [arguments]");
