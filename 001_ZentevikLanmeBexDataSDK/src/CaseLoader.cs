@@ -37,14 +37,7 @@ namespace Zentevik.LanmeBex.DataSDK
 			CaseCandidateCollection candidates = new CaseCandidateCollection();
 			foreach (ICaseLoader loader in sLoaders)
 			{
-				try
-				{
-					candidates.Add(loader.FerretForCases(path, level));
-				}
-				catch (NotImplementedYetException e)
-				{
-					TraceLog.LogWarning("{0} skipped while searching {1}: {2}", loader.GetType().Name, path, e);
-				}
+				candidates.Add(loader.FerretForCases(path, level));
 			}
 			return candidates;
 		}
@@ -66,10 +59,6 @@ namespace Zentevik.LanmeBex.DataSDK
 				}
 				catch (UncongenialException)
 				{
-				}
-				catch (NotImplementedYetException e)
-				{
-					TraceLog.LogWarning("{0} skipped while opening {1}: {2}", loader.GetType().Name, archive, e);
 				}
 			}
 			return null;
