@@ -27,7 +27,8 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.ErXml
 			using (XLFiles files = new XLFiles())
 			{
 				files.Write("inc1", "Heartstream XL", true, XLFiles.Samples(10, -20, 30, -40),
-					XLFiles.Sos(1000, 0, 2, 0), XLFiles.Shock(1500, 150, 80));
+					XLFiles.Sos(1000, 0, 2, 0), XLFiles.Shock(1500, 150, 80),
+					XLFiles.Event(21, 2000, new byte[] { 0, 0, 5 }.Concat(Encoding.ASCII.GetBytes("Hello")).ToArray()));
 				string folder = Path.Combine(files.Dir, "export");
 
 				IIncidentCase opened = files.ImportAndOpen();
@@ -43,6 +44,8 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.ErXml
 				Assert.Equal(1500, shock.time);
 				Assert.Equal(150, shock.GetMRxMeasurementParam(MeasurementType.energy).DecimalValue);
 				Assert.Equal(80, shock.GetMRxMeasurementParam(MeasurementType.ptImpedance).DecimalValue);
+				eventListEvt mark = Read<eventList>(folder, index.use.eventFile).evt.Single(e => e.type == "mark");
+				Assert.Equal("Hello", mark.param.Single(p => p.type == "mark").value);
 
 				waveFormListWaveForm wf = Read<waveFormList>(folder, index.use.waveFormFile).waveForm.Single();
 				Assert.Equal(1000, wf.startTime);

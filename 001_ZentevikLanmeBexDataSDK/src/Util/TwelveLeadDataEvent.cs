@@ -1,3 +1,4 @@
+using Zentevik.LanmeBex.DataSDK.ErXml;
 using Zentevik.LanmeBex.DataSDK.Impl;
 
 namespace Zentevik.LanmeBex.DataSDK.Util
@@ -13,5 +14,11 @@ namespace Zentevik.LanmeBex.DataSDK.Util
 		}
 
 		public string Filename { get; }
+
+		public override void Serialize(IEvt evt)
+		{
+			base.Serialize(evt);
+			evt.Add("fileName", Filename);
+		}
 	}
 }
