@@ -62,9 +62,9 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.HS1
 			return Record(CdrSystemEventType.CDR_EVENT_PSM_DECISION, elapsed, U16((int)name), U32(msec), U16(0), U16(0));
 		}
 
-		public static byte[] Shock(uint elapsed, int impedance)
+		public static byte[] Shock(uint elapsed, int msec, int impedance)
 		{
-			return Record(CdrSystemEventType.CDR_EVENT_SHOCK_STATUS, elapsed, U16((int)HS1EventTypes.EVENT_SHOCK_DELIVERED), U16(0), U16(impedance), U32(0));
+			return Record(CdrSystemEventType.CDR_EVENT_SHOCK_STATUS, elapsed, U16((int)HS1EventTypes.EVENT_SHOCK_DELIVERED), U16(0), U16(impedance), U32(msec));
 		}
 
 		/// <summary>Retrieve record: 2 bytes padding, date Zyyddd and time HHmmss of 7 bytes each, 4 unused.</summary>
@@ -75,7 +75,7 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.HS1
 		}
 
 		/// <summary>One patient use: power on at 1000 s, adult cartridge, recording from 2000 ms, Z range
-		/// Mid at 3000 ms and Hi at 4000 ms, a shock into 7700 (90 ohms), retrieved at 1010 s.</summary>
+		/// Mid at 3000 ms and Hi at 4000 ms, a shock at 5250 ms into 7700 (90 ohms), retrieved at 1010 s.</summary>
 		public static byte[] UseRecords(uint use_count, DateTime retrieved_utc)
 		{
 			return Cat(PowerOn(1000),
@@ -83,7 +83,7 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.HS1
 				StartRecording(1002, 2000, use_count),
 				Psm(1003, HS1EventTypes.EVENT_PSM_ZRANGE_MID, 3000),
 				Psm(1004, HS1EventTypes.EVENT_PSM_ZRANGE_HI, 4000),
-				Shock(1005, 7700),
+				Shock(1005, 5250, 7700),
 				Retrieve(1010, retrieved_utc));
 		}
 

@@ -62,7 +62,7 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.HS1
 			Assert.Equal(Serial, opened.DeviceInfo.SerialNumber);
 			Assert.Equal(Retrieved.ToLocalTime().AddSeconds(-10), opened.StartTime);
 			Assert.Equal(TimestampType.LoadtimeSet, opened.StartTimeType);
-			Assert.Equal(new[] { "Power on@0", "Pads cartridge@1000", "Recording started@2000", "Impedance range change@3000", "Impedance range change@4000", "Shock 1@5000" },
+			Assert.Equal(new[] { "Power on@0", "Pads cartridge@1000", "Recording started@2000", "Impedance range change@3000", "Impedance range change@4000", "Shock 1@5250" },
 				opened.Events.Select(e => e.Caption + "@" + e.Milliseconds));
 			Assert.Equal(156.2m, ((IShockEvent)opened.Events.Last()).Energy.DecimalValue);
 			IECGDataSegment ecg = Assert.Single(opened.ECGDataSegments);
@@ -102,7 +102,7 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.HS1
 		[Fact]
 		public void CodCaseIsFoundImportedAndOpenedWithItsTimStartTime()
 		{
-			File.WriteAllBytes(Src("cod.d23"), Cat(Header("d23"), Button(500), StartRecording(501, 1000, 3), Shock(503, 7700)));
+			File.WriteAllBytes(Src("cod.d23"), Cat(Header("d23"), Button(500), StartRecording(501, 1000, 3), Shock(503, 4300, 7700)));
 			File.WriteAllBytes(Src("cod.pud"), Cat(Ascii("HS1", 20), Ascii(Serial, 20), Ascii("M5066A", 20), Ascii("DEV", 20), new byte[20], Ascii("B", 20), new byte[40]));
 			File.WriteAllText(Src("cod.tim"), "20240409120000");
 			File.WriteAllBytes(Src("cod.d06"), Lead("d06", 1000, HS1Files.Samples(200, 2), false));
@@ -115,7 +115,7 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.HS1
 
 			Assert.Equal(tim, opened.StartTime);
 			Assert.Equal(TimestampType.DeviceInternal, opened.StartTimeType);
-			Assert.Equal(new[] { "Info button pressed@0", "Recording started@1000", "Shock 1@3000" },
+			Assert.Equal(new[] { "Info button pressed@0", "Recording started@1000", "Shock 1@4300" },
 				opened.Events.Select(e => e.Caption + "@" + e.Milliseconds));
 			IECGDataSegment ecg = Assert.Single(opened.ECGDataSegments);
 			Assert.Equal(new[] { 1000, 2000 }, new[] { ecg.StartTime, ecg.EndTime });
@@ -131,9 +131,13 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.HS1
 			ICaseCandidate[] candidates = CaseLoader.FerretForCases(mDir, 1).OrderBy(c => c.CandidateId).ToArray();
 			Assert.Equal(new[] { Serial + "-9-4", Serial + "-9-5" }, candidates.Select(c => c.CandidateId));
 			Assert.Equal(new[] { "dev.d20", "dev.d20" }, candidates.Select(c => c.CaseFile));
+			DateTime start = new DateTime(2017, 6, 6, 6, 6, 6);
+			((CaseCandidate)candidates[1]).SetTimestamp(start);
 			IIncidentCase[] opened = candidates.Select(ImportAndOpen).ToArray();
 
 			Assert.Equal(new[] { "FRx", "FRx" }, opened.Select(c => c.DeviceInfo.DeviceName));
+			Assert.Equal(new[] { TimestampType.LoadtimeSet, TimestampType.LoadtimeOverride }, opened.Select(c => c.StartTimeType).ToArray());
+			Assert.Equal(start, opened[1].StartTime);
 			Assert.All(opened, c => Assert.Equal(6, c.Events.Count));
 			Assert.Equal(new[] { 3000, 4000 }, opened.Select(c => c.ECGDataSegments.Single().EndTime));
 		}

@@ -61,9 +61,10 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.HS1
 			DateTime retrieved = new DateTime(2024, 4, 9, 12, 0, 10, DateTimeKind.Utc);
 			HS1Event parser = new HS1Event(false);
 
-			MonitorEventCollection events = Decode(parser, PowerOn(1000), Button(1003), Psm(1003, HS1EventTypes.EVENT_PSM_LOW_IMPEDANCE, 2500), Retrieve(1010, retrieved));
+			MonitorEventCollection events = Decode(parser, PowerOn(1000), Button(1003), Psm(1003, HS1EventTypes.EVENT_PSM_LOW_IMPEDANCE, 2500),
+				Shock(1010, 10250, 7700), Retrieve(1010, retrieved));
 
-			Assert.Equal(new[] { 0, 3000, 2500 }, events.Select(e => e.Milliseconds));
+			Assert.Equal(new[] { 0, 3000, 2500, 10250 }, events.Select(e => e.Milliseconds));
 			Assert.Equal(retrieved.ToLocalTime().AddSeconds(-10), parser.Epoch);
 			Assert.Equal(parser.Epoch.AddMilliseconds(3000), events[1].Timestamp);
 		}
@@ -94,7 +95,7 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.HS1
 			byte[] cartridge = Record(CdrSystemEventType.CDR_EVENT_CARTRIDGE, 1, U16((int)HS1EventTypes.EVENT_CARTRIDGE_DETECTED),
 				U16((int)(pediatric ? CartridgeType.CARTRIDGE_PED : CartridgeType.CARTRIDGE_ADULT)));
 
-			IShockEvent shock = (IShockEvent)Decode(parser, cartridge, Shock(2, impedance)).Last();
+			IShockEvent shock = (IShockEvent)Decode(parser, cartridge, Shock(2, 1000, impedance)).Last();
 
 			Assert.Equal((decimal)joules, shock.Energy.DecimalValue);
 			Assert.Equal(frx, shock is FRxShockEvent);

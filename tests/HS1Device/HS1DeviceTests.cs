@@ -1,11 +1,13 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 
 using HS1DeviceStandIn;
 using Xunit;
 using Zentevik.LanmeBex.DataSDK.HS1;
 using Zentevik.LanmeBex.DataSDK.Impl;
+using Zentevik.LanmeBex.DataSDK.IrDA;
 using Zentevik.LanmeBex.DataSDK.Obex;
 
 namespace Zentevik.LanmeBex.DataSDK.Tests.HS1Device
@@ -75,11 +77,15 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.HS1Device
 		[InlineData("127.0.0.1", 5, true)]   // same device, from another port
 		[InlineData("127.0.0.1", 6, false)]  // another correlator
 		[InlineData("127.0.0.2", 5, false)]  // another device
+		[InlineData("12-34-56-78", 5, true)] // an IrDA device answering a request sent to the all-zero id
 		public void ReplyMatchesItsWaiterOnceByDeviceAndCorrelator(string from, int correlator, bool match)
 		{
-			IPEndPoint peer = new IPEndPoint(IPAddress.Parse(from), 40000);
+			bool irda = from.Contains("-");
+			EndPoint peer = irda ? (EndPoint)new IrDAEndPoint(from.Split('-').Select(h => Convert.ToByte(h, 16)).ToArray(), "HS_OBEX")
+				: new IPEndPoint(IPAddress.Parse(from), 40000);
+			EndPoint request_ep = irda ? (EndPoint)new IrDAEndPoint(new IrDADeviceID().ID, "HS_OBEX") : new IPEndPoint(IPAddress.Loopback, 47101);
 			byte[] data = { 1 };
-			using (HS1ObexServer.ReplyWaiter waiter = new HS1ObexServer.ReplyWaiter(new IPEndPoint(IPAddress.Loopback, 47101), 5))
+			using (HS1ObexServer.ReplyWaiter waiter = new HS1ObexServer.ReplyWaiter(request_ep, 5))
 			{
 				Assert.Equal(match, waiter.IsWaitingFor(peer, (ushort)correlator, data));
 				if (match)

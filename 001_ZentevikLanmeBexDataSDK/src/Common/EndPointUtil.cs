@@ -8,7 +8,7 @@ namespace Zentevik.LanmeBex.DataSDK.Common
 	{
 		/// <summary>
 		/// True when both end points are on one device: the same IP address whatever the port, or
-		/// the same IrDA device id whatever the service.
+		/// the same IrDA device id whatever the service, the all-zero id standing for any device.
 		/// </summary>
 		public static bool SameDevice(EndPoint ep1, EndPoint ep2)
 		{
@@ -23,7 +23,10 @@ namespace Zentevik.LanmeBex.DataSDK.Common
 			IrDAEndPoint ir2 = ep2 as IrDAEndPoint;
 			if (ir1 != null && ir2 != null)
 			{
-				return new IrDADeviceID(ir1.DeviceID).Equals(new IrDADeviceID(ir2.DeviceID));
+				IrDADeviceID any = new IrDADeviceID();
+				IrDADeviceID id1 = new IrDADeviceID(ir1.DeviceID);
+				IrDADeviceID id2 = new IrDADeviceID(ir2.DeviceID);
+				return id1.Equals(id2) || id1.Equals(any) || id2.Equals(any);
 			}
 			return false;
 		}

@@ -158,6 +158,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
 				case CdrSystemEventType.CDR_EVENT_SHOCK_STATUS:
 					{
 						HS1_ShockStatus status = new HS1_ShockStatus(ev_data);
+						msec = status.Milliseconds;
 						if (status.EventName == HS1EventTypes.EVENT_SHOCK_DELIVERED)
 						{
 							mShockIndex++;

@@ -77,6 +77,10 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
 						s.Write(mChannels[c], 0, mChannels[c].Length);
 					}
 				}
+				if (mTimestamp != null)
+				{
+					Zentevik.LanmeBex.DataSDK.CaseLoader.SetIncidentCaseStartTime(hic, mTimestamp.Value, TimestampType.LoadtimeOverride);
+				}
 			}
 			return true;
 		}
