@@ -125,7 +125,7 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.ErXml
 		}
 
 		[Fact]
-		public void ExportListsASegmentUnderAnXmlLeadNameWithItsSamplesInItsByteOrder()
+		public void ExportListsASegmentUnderTheLeadNameThatMapsBackToItsIdWithItsSamplesInItsByteOrder()
 		{
 			string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 			try
@@ -137,7 +137,7 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.ErXml
 				{
 					wf = Deserializer.Deserialize<waveFormList>(s).waveForm.Single();
 				}
-				Assert.Equal("LeftArm", wf.lead);
+				Assert.Equal(21, ECGLeadLUT.Lookup(wf.lead));
 				Assert.Equal("0-4-21-1000.dat", wf.file);
 				Assert.True(wf.bigEndian);
 				Assert.Equal(3, wf.samples);

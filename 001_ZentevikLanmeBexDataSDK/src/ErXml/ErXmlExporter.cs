@@ -74,7 +74,7 @@ namespace Zentevik.LanmeBex.DataSDK.ErXml
 					wave_forms.Add(new waveFormListWaveForm
 						{
 							file = file_name,
-							lead = Evt.XmlName(ECGLeadLUT.LookupAsciiName(seg.LeadID)),
+							lead = ECGLeadLUT.Lookup(seg.LeadID),
 							channel = seg.ChannelID,
 							startTime = seg.StartTime,
 							sampleRate = seg.SampleRate,

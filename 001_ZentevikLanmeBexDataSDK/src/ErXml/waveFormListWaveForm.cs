@@ -11,7 +11,7 @@ namespace Zentevik.LanmeBex.DataSDK.ErXml
 	{
 		[XmlAttribute]
 		public string file;
-		[XmlAttribute(DataType = "NCName")]
+		[XmlAttribute]
 		public string lead;
 		[XmlAttribute]
 		public int channel;

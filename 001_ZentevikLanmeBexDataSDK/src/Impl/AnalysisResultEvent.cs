@@ -1,3 +1,5 @@
+using Zentevik.LanmeBex.DataSDK.ErXml;
+
 namespace Zentevik.LanmeBex.DataSDK.Impl
 {
 	/// <summary>
@@ -15,6 +17,12 @@ namespace Zentevik.LanmeBex.DataSDK.Impl
 		public override string FormatCaption()
 		{
 			return string.Format(CaptionFormatString, mResult);
+		}
+
+		public override void Serialize(IEvt evt)
+		{
+			base.Serialize(evt);
+			evt.Add("result", mResult);
 		}
 	}
 }

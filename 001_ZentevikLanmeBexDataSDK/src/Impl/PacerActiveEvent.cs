@@ -1,3 +1,5 @@
+using Zentevik.LanmeBex.DataSDK.ErXml;
+
 namespace Zentevik.LanmeBex.DataSDK.Impl
 {
 	/// <summary>
@@ -19,6 +21,14 @@ namespace Zentevik.LanmeBex.DataSDK.Impl
 		public override string FormatCaption()
 		{
 			return string.Format(CaptionFormatString, mDemand ? "demand" : "fixed", mPacingRate, mPacingCurrent);
+		}
+
+		public override void Serialize(IEvt evt)
+		{
+			base.Serialize(evt);
+			evt.Add("pacingMode", mDemand ? "demand" : "fixed");
+			evt.Add("pacingRate", mPacingRate);
+			evt.Add("pacingCurrent", mPacingCurrent);
 		}
 	}
 }

@@ -1,3 +1,5 @@
+using Zentevik.LanmeBex.DataSDK.ErXml;
+
 namespace Zentevik.LanmeBex.DataSDK.Impl
 {
 	/// <summary>
@@ -18,6 +20,13 @@ namespace Zentevik.LanmeBex.DataSDK.Impl
 		public override string FormatCaption()
 		{
 			return string.Format(CaptionFormatString, mValue.ToShortString(), mLimit.ToShortString());
+		}
+
+		public override void Serialize(IEvt evt)
+		{
+			base.Serialize(evt);
+			evt.Add(mValue);
+			evt.Add(mLimit);
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using Zentevik.LanmeBex.DataSDK.ErXml;
 using Zentevik.LanmeBex.DataSDK.Impl;
 
 namespace Zentevik.LanmeBex.DataSDK.SCPLite
@@ -22,6 +23,14 @@ namespace Zentevik.LanmeBex.DataSDK.SCPLite
 		public override string FormatCaption()
 		{
 			return string.Format(CaptionFormatString, mHeartRate.ToShortString(), mLimit.ToShortString(), mOtherLimit.ToShortString());
+		}
+
+		public override void Serialize(IEvt evt)
+		{
+			base.Serialize(evt);
+			evt.Add(mHeartRate);
+			evt.Add(mLimit);
+			evt.Add(mOtherLimit);
 		}
 	}
 }
