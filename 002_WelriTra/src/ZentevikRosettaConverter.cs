@@ -788,9 +788,10 @@ namespace WelriTra
 				fileDataBin[i] = br.ReadByte();
 			}
 			br.Close();
-			// The delimiter is 20 characters long, and skipping index + 22 bytes also drops the
-			// two bytes after it. The character index from the text read is used as a byte offset,
-			// which holds while everything before the delimiter decodes one byte per character.
+			// The delimiter's byte offset: Latin-1 decodes one character per byte.
+			index = Encoding.GetEncoding("iso-8859-1").GetString(fileDataBin).IndexOf(delim, StringComparison.Ordinal);
+			// The delimiter is 20 bytes long, and skipping index + 22 bytes also drops the CR LF
+			// after it.
 			byte[] fileDataBin2 = new byte[fileDataBin.Length - (index + 22)];
 			int count = 0;
 			for(int i=0; i<fileDataBin.Length; i++)
@@ -925,18 +926,19 @@ namespace WelriTra
         /// <summary>
         /// Each character takes two bytes, so the field gets fieldLength minus twice the length in
         /// zero bytes. Example: "Paced" in a 36-byte field writes 10 bytes and 26 zeros. A string
-        /// longer than half the field gets no padding and pushes every later field along.
+        /// longer than half the field is cut to fieldLength / 2 characters.
         /// </summary>
         private void WriteString(BinaryWriter bw, string str, int fieldLength)
         {
             try
             {
                 //Write the string and pad to fieldlenth
-                for (int i = 0; i < str.Length; i++)
+                int length = Math.Min(str.Length, fieldLength / 2);
+                for (int i = 0; i < length; i++)
                 {
                     bw.Write(str[i]);
                 }
-                for(int i=0; i<fieldLength - (str.Length * 2); i++)
+                for(int i=0; i<fieldLength - (length * 2); i++)
                 {
                     byte zero = Byte.Parse("00", System.Globalization.NumberStyles.HexNumber);
                     bw.Write(zero);

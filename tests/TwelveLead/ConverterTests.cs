@@ -69,6 +69,21 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.TwelveLead
 			Assert.Equal(new[] { 2, 120, 980, 0 }, new[] { Int16At(r, pulses), Int16At(r, pulses + 2), Int16At(r, pulses + 4), Int16At(r, pulses + 6) });
 		}
 
+		[Fact]
+		public void TextLongerThanItsFieldIsCutAndLaterFieldsStayInPlace()
+		{
+			string source = Path.Combine(mDir, "ecg.xml");
+			string destination = Path.Combine(mDir, "ecg.ros");
+			Doc12.WriteEncrypted(source, Doc12.Build().Replace("John Smith", "John Abcdefghijklmnopqrstuv"));
+
+			Assert.Equal(0, new ZentevikRosettaConverter().ConvertZentevikEncrypted12Lead(source, destination));
+
+			byte[] r = File.ReadAllBytes(destination);
+			Assert.Equal("Abcdefghijklmnop", TextAt(r, 236, 16));
+			Assert.Equal("John\0", TextAt(r, 268, 5));
+			Assert.Equal(45, Int16At(r, 334));
+		}
+
 		[Theory]
 		[InlineData("missing file", 1)]
 		[InlineData("no delimiter", 2)]
@@ -78,6 +93,7 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.TwelveLead
 		[InlineData("age without unit", 6)]
 		[InlineData("pace pulse not a number", 10)]
 		[InlineData("no incident id", 0)]
+		[InlineData("non-ASCII header", 0)]
 		public void EachInputFaultGivesItsErrorCode(string fault, int expected)
 		{
 			string source = Path.Combine(mDir, "ecg.xml");
@@ -89,7 +105,8 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.TwelveLead
 				doc = doc.Replace("Incident Id", "Other");
 			if (fault != "missing file")
 				Doc12.WriteEncrypted(source, doc,
-					header: fault == "no XML header" ? "<export/>\r\n" : "<?xml version=\"1.0\"?><export/>\r\n",
+					header: fault == "no XML header" ? "<export/>\r\n"
+						: fault == "non-ASCII header" ? "<?xml version=\"1.0\"?><export institution=\"Zürich\"/>\r\n" : "<?xml version=\"1.0\"?><export/>\r\n",
 					delimiter: fault == "no delimiter" ? "\r\n" : "-- File Delimiter --\r\n");
 
 			int code = new ZentevikRosettaConverter().ConvertZentevikEncrypted12Lead(source, Path.Combine(mDir, "ecg.ros"));

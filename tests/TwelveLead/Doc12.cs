@@ -65,7 +65,7 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.TwelveLead
 
 			using (FileStream fs = File.Create(path))
 			{
-				byte[] head = Encoding.ASCII.GetBytes(header + delimiter);
+				byte[] head = Encoding.UTF8.GetBytes(header + delimiter);
 				fs.Write(head, 0, head.Length);
 				fs.Write(encrypted, 0, encrypted.Length);
 			}
