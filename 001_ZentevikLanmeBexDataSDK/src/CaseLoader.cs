@@ -22,14 +22,6 @@ namespace Zentevik.LanmeBex.DataSDK
 			}.OrderByDescending(loader => loader.Priority).ToArray();
 
 		/// <summary>
-		/// The device loaders in the order they are asked.
-		/// </summary>
-		internal static ICaseLoader[] Loaders
-		{
-			get { return sLoaders; }
-		}
-
-		/// <summary>
 		/// The recordings that any loader finds in path and, down to level subfolders, below it.
 		/// </summary>
 		public static CaseCandidateCollection FerretForCases(string path, int level)

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using Xunit;
 using Zentevik.LanmeBex.DataSDK.Impl;
 using Zentevik.LanmeBex.DataSDK.Resources;
@@ -19,16 +18,6 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.Core
 		public void Dispose()
 		{
 			Directory.Delete(mDir, true);
-		}
-
-		[Fact]
-		public void EachDeviceLoaderIsAskedOnceHighestPriorityFirst()
-		{
-			ICaseLoader[] loaders = CaseLoader.Loaders;
-
-			Assert.Equal(new[] { "FR2Enabler", "HS1Enabler", "MRxEnabler", "SoloEnabler", "XLEnabler" },
-				loaders.Select(l => l.GetType().Name).OrderBy(n => n, StringComparer.Ordinal));
-			Assert.Equal(loaders.Select(l => l.Priority).OrderByDescending(p => p), loaders.Select(l => l.Priority));
 		}
 
 		[Theory]

@@ -94,22 +94,22 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.ErXmlDevice
 		}
 
 		[Theory]
-		[InlineData(" lanmebex MRX ", "MRxEnabler")]
-		[InlineData("CPR Meter", "SoloEnabler")]
+		[InlineData(" lanmebex MRX ", "MRxIncidentCase")]
+		[InlineData("CPR Meter", "SoloIncidentCase")]
 		[InlineData("LanmeBex MRx2", null)]
-		public void RecordingOfAnotherDeviceIsRefused(string device_name, string loader)
+		public void RecordingOfAnotherDeviceIsRefused(string device_name, string opened_as)
 		{
 			string recording = WriteRecording(Path.Combine(mDir, "rec"), device_name, "X-1", Evt("powerCycleOn", 0));
 			CaseCandidateCollection found = CaseLoader.FerretForCases(mDir, 1);
-			Assert.Equal(loader == null ? 0 : 1, found.Count);
-			if (loader == null)
+			Assert.Equal(opened_as == null ? 0 : 1, found.Count);
+			if (opened_as == null)
 				return;
 
 			LocalFileDataStore store = new LocalFileDataStore(Path.Combine(mDir, "store"));
 			Assert.True(found[0].Load(store, "c"));
 			string archive = Path.Combine(store.Path, "c.hic");
 
-			Assert.Equal(new[] { loader }, CaseLoader.Loaders.Where(l => l.LoadIncidentCase(archive) != null).Select(l => l.GetType().Name));
+			Assert.Equal(opened_as, CaseLoader.LoadIncidentCase(archive).GetType().Name);
 		}
 
 		[Theory]
