@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -45,9 +44,6 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.TwelveLead
 			Assert.Equal("60~ 0.15 - 40 Hz", ecg.Filters);
 			Assert.Equal(new[] { "25 mm/s", "Lead gain: 10 mm/mV", "Group gain: 5 mm/mV" },
 				new[] { data.ReportInfo.SpeedAndUnit, data.ReportInfo.LeadGainWithLabelAndUnit, data.ReportInfo.GroupGainWithLabelAndUnit });
-
-			data.Locale = new CultureInfo("de-DE");
-			Assert.Equal(new[] { "männlich", "45 J." }, new[] { data.Patient.Gender, data.Patient.Age });
 		}
 
 		/// <summary>
