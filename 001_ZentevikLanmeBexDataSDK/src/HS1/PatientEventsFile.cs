@@ -10,8 +10,6 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
 	/// </summary>
 	internal class PatientEventsFile : FileHeader
 	{
-		public const int EVENTS_OFFSET = SIZE + DeviceInfoRecord.SIZE + 4;
-
 		private DeviceInfoRecord mDeviceInfoRec;
 		private uint mPatientUseSequenceCount;
 
