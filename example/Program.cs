@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Linq;
 using Zentevik.LanmeBex.DataSDK.ECGRendering;
+using Zentevik.LanmeBex.DataSDK.HS1;
 
 namespace LanmeBexExample
 {
@@ -77,16 +78,24 @@ namespace LanmeBexExample
 		}
 
 		/// <summary>
+		/// The stored case in archive, or null after saying that no device loader accepts it.
+		/// </summary>
+		private static IIncidentCase OpenCase(string archive)
+		{
+			IIncidentCase c = CaseLoader.LoadIncidentCase(archive);
+			if (c == null)
+				Console.Error.WriteLine("{0}: no device loader accepts it", archive);
+			return c;
+		}
+
+		/// <summary>
 		/// Prints a stored case: device, start time, events, ECG segments and trends.
 		/// </summary>
 		private static int Open(string archive)
 		{
-			IIncidentCase c = CaseLoader.LoadIncidentCase(archive);
+			IIncidentCase c = OpenCase(archive);
 			if (c == null)
-			{
-				Console.Error.WriteLine("{0}: no device loader accepts it", archive);
 				return 1;
-			}
 			IDeviceInfo d = c.DeviceInfo;
 			Console.WriteLine("case {0}: {1} model {2} serial {3} hardware {4} software {5} language {6}", c.IncidentCaseId,
 				d.DeviceName, d.Model, d.SerialNumber, d.HardwareVersion, d.SoftwareVersion, d.Language);
@@ -130,8 +139,8 @@ namespace LanmeBexExample
 		{
 			if (args.Length != 2)
 				return Usage();
-			Zentevik.LanmeBex.DataSDK.HS1.HS1ConfigurationBase config;
-			Zentevik.LanmeBex.DataSDK.HS1.CommErrorCode code = ReadConfiguration(args[1], out config);
+			HS1ConfigurationBase config;
+			CommErrorCode code = ReadConfiguration(args[1], out config);
 			Console.WriteLine("read: {0}", code);
 			if (config == null)
 				return 1;
@@ -148,43 +157,43 @@ namespace LanmeBexExample
 		{
 			if (args.Length != 4)
 				return Usage();
-			Zentevik.LanmeBex.DataSDK.HS1.HS1ConfigurationBase config;
-			if (ReadConfiguration(args[1], out config) != Zentevik.LanmeBex.DataSDK.HS1.CommErrorCode.SUCCESS || config == null)
+			HS1ConfigurationBase config;
+			if (ReadConfiguration(args[1], out config) != CommErrorCode.SUCCESS || config == null)
 				return ConfigGet(new string[] { "config-get", args[1] });
 
 			System.Reflection.PropertyInfo p = config.GetType().GetProperty(args[2]);
 			object value = p.PropertyType.IsEnum ? Enum.Parse(p.PropertyType, args[3], true) : Convert.ChangeType(args[3], p.PropertyType);
 			p.SetValue(config, value, null);
 
-			Zentevik.LanmeBex.DataSDK.HS1.HS1BaseDevice device = Device(args[1]);
-			Zentevik.LanmeBex.DataSDK.HS1.CommErrorCode code = device is Zentevik.LanmeBex.DataSDK.HS1.BrightG5Device
-				? ((Zentevik.LanmeBex.DataSDK.HS1.BrightG5Device)device).SetDeviceConfiguration((Zentevik.LanmeBex.DataSDK.HS1.G5Configuration)config)
+			HS1BaseDevice device = Device(args[1]);
+			CommErrorCode code = device is BrightG5Device
+				? ((BrightG5Device)device).SetDeviceConfiguration((G5Configuration)config)
 				: device.SetConfigurationToDevice(config);
 			Console.WriteLine("write: {0}", code);
-			return code == Zentevik.LanmeBex.DataSDK.HS1.CommErrorCode.SUCCESS ? ConfigGet(new string[] { "config-get", args[1] }) : 1;
+			return code == CommErrorCode.SUCCESS ? ConfigGet(new string[] { "config-get", args[1] }) : 1;
 		}
 
-		private static Zentevik.LanmeBex.DataSDK.HS1.CommErrorCode ReadConfiguration(string kind, out Zentevik.LanmeBex.DataSDK.HS1.HS1ConfigurationBase config)
+		private static CommErrorCode ReadConfiguration(string kind, out HS1ConfigurationBase config)
 		{
-			Zentevik.LanmeBex.DataSDK.HS1.HS1BaseDevice device = Device(kind);
+			HS1BaseDevice device = Device(kind);
 			Console.WriteLine("device: {0}", device.DeviceName);
-			if (device is Zentevik.LanmeBex.DataSDK.HS1.BrightG5Device)
+			if (device is BrightG5Device)
 			{
-				Zentevik.LanmeBex.DataSDK.HS1.G5Configuration g5;
-				Zentevik.LanmeBex.DataSDK.HS1.CommErrorCode code = ((Zentevik.LanmeBex.DataSDK.HS1.BrightG5Device)device).GetDeviceConfiguration(out g5);
+				G5Configuration g5;
+				CommErrorCode code = ((BrightG5Device)device).GetDeviceConfiguration(out g5);
 				config = g5;
 				return code;
 			}
 			return device.GetConfigurationFromDevice(out config);
 		}
 
-		private static Zentevik.LanmeBex.DataSDK.HS1.HS1BaseDevice Device(string kind)
+		private static HS1BaseDevice Device(string kind)
 		{
 			switch (kind)
 			{
-				case "hs1": return new Zentevik.LanmeBex.DataSDK.HS1.HS1Device();
-				case "hs1a": return new Zentevik.LanmeBex.DataSDK.HS1.HS1aDevice();
-				case "g5": return new Zentevik.LanmeBex.DataSDK.HS1.BrightG5Device();
+				case "hs1": return new HS1Device();
+				case "hs1a": return new HS1aDevice();
+				case "g5": return new BrightG5Device();
 				default: throw new ArgumentException("device kind is hs1, hs1a or g5");
 			}
 		}
@@ -194,12 +203,9 @@ namespace LanmeBexExample
 		/// </summary>
 		private static int Export(string archive, string folder)
 		{
-			IIncidentCase c = CaseLoader.LoadIncidentCase(archive);
+			IIncidentCase c = OpenCase(archive);
 			if (c == null)
-			{
-				Console.Error.WriteLine("{0}: no device loader accepts it", archive);
 				return 1;
-			}
 			Zentevik.LanmeBex.DataSDK.ErXml.ErXmlExporter.Export(c, folder);
 			Console.WriteLine("case {0}: {1} events, {2} segments written to {3}", c.IncidentCaseId, c.Events.Count, c.ECGDataSegments.Count, folder);
 			return 0;
@@ -210,12 +216,9 @@ namespace LanmeBexExample
 		/// </summary>
 		private static int Audio(string archive)
 		{
-			IIncidentCase c = CaseLoader.LoadIncidentCase(archive);
+			IIncidentCase c = OpenCase(archive);
 			if (c == null)
-			{
-				Console.Error.WriteLine("{0}: no device loader accepts it", archive);
 				return 1;
-			}
 			foreach (IAudioDataSegment a in c.AudioSegments)
 			{
 				Console.WriteLine("{0,9} ms to {1,9} ms  {2} bytes at {3} Hz", a.StartTime, a.EndTime, a.GetData().Length, a.SampleRate);
@@ -228,9 +231,11 @@ namespace LanmeBexExample
 		/// </summary>
 		private static int Strip(string archive, int channel, string png)
 		{
-			IIncidentCase c = CaseLoader.LoadIncidentCase(archive);
-			ECGDataSegmentCollection segments = c == null ? null : c.ECGDataSegments.Select(s => s.ChannelID == channel);
-			if (segments == null || segments.Count == 0)
+			IIncidentCase c = OpenCase(archive);
+			if (c == null)
+				return 1;
+			ECGDataSegmentCollection segments = c.ECGDataSegments.Select(s => s.ChannelID == channel);
+			if (segments.Count == 0)
 			{
 				Console.Error.WriteLine("{0}: no ECG on channel {1}", archive, channel);
 				return 1;
