@@ -80,9 +80,10 @@ namespace WelriTra
 
         private void WriteRosettaFile(string destination)
 		{
+            FileStream fs = null;
             try
             {
-                FileStream fs = new FileStream(destination, FileMode.Create);
+                fs = new FileStream(destination, FileMode.Create);
                 BinaryWriter bw = new BinaryWriter(fs, Encoding.BigEndianUnicode);
 
                 //File format identifier
@@ -608,6 +609,12 @@ namespace WelriTra
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                // A write that fails part way still releases the file.
+                if (fs != null)
+                    fs.Close();
             }
         }
 
