@@ -68,7 +68,7 @@ namespace Zentevik.LanmeBex.DataSDK
 			for (int i = 0; i < ranges.Count && t < original_range.EndMsec; ++i)
 			{
 				if (t < ranges[i].BeginMsec)
-					retval.Add(new TimeRange(t, ranges[i].BeginMsec));
+					retval.Add(new TimeRange(t, Math.Min(ranges[i].BeginMsec, original_range.EndMsec)));
 
 				// Overlapping or nested removals only push t forward, never back.
 				if (ranges[i].EndMsec > t)

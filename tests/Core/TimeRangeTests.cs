@@ -25,6 +25,10 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.Core
 			Assert.Single(left);
 			Assert.Equal(0, left[0].BeginMsec);
 			Assert.Equal(100, left[0].EndMsec);
+
+			// A removal after the range leaves the range as it is.
+			left = TimeRange.NonOverlappingComplement(new TimeRange(0, 100), new TimeRangeCollection { new TimeRange(150, 200) });
+			Assert.Equal(100, Assert.Single(left).EndMsec);
 		}
 	}
 }

@@ -26,6 +26,8 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.FR2
 				Record(FR2Event.StartECG, 100),
 				Shock(150, 9474),
 				Record(FR2Event.PowerOff, 300));
+			File.WriteAllBytes(Path.Combine(dir, "rec.d19"), new byte[512]);
+			File.WriteAllBytes(Path.Combine(dir, "rec.d07"), new byte[512]);
 
 			IIncidentCase c = Open(dir);
 
@@ -37,6 +39,10 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.FR2
 			Assert.Equal(new[] { 5800, 64800 }, c.AudioSegments.Select(s => s.EndTime).ToArray());
 			Assert.Equal(16384 % 251, c.AudioSegments[1].GetData()[0]);
 			Assert.Equal(8000, c.AudioSegments[1].GetData().Length);
+			// The CMC and impedance scales span the 40 mm height as -20 to 20 mm.
+			FR2IncidentCase fr2 = (FR2IncidentCase)c;
+			Assert.All(new IRenderingHints[] { new FR2CMCDataSegment(fr2, 9, 0, 1, 0), new FR2ZrealDataSegment(fr2, 9, 0, 1, 0) },
+				h => Assert.Equal(new[] { -20, 20 }, new[] { h.Ymin_mm, h.Ymax_mm }));
 		}
 
 		[Theory]

@@ -93,10 +93,15 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.HS1
 			// Differences 3, -3, ... summed back to levels.
 			Assert.Equal(Enumerable.Range(0, 400).Select(i => i % 2 == 0 ? 3 : 0), Samples(segments[1]));
 			Assert.Equal(100, Samples(segments[2]).Length);
+			IRenderingHints cmc = (IRenderingHints)segments[2];
+			Assert.Equal(new[] { -20, 20 }, new[] { cmc.Ymin_mm, cmc.Ymax_mm });
 			// Z from 1000 to 6000 ms, Low until the change to Mid at 3000, then 430 ms later Mid until 4000, then Hi.
 			HS1ZDataSegment[] z = segments.OfType<HS1ZDataSegment>().ToArray();
 			Assert.Equal(new[] { "1000-3000:650", "3430-4000:3000", "4430-6000:9000" }, z.Select(s => s.StartTime + "-" + s.EndTime + ":" + s.ScaleMax));
 			Assert.Equal(new[] { -100, 100, -100 }, Samples(z[1]).Take(3));
+			// A window that ends before the Z data starts at 1000 gives an empty segment.
+			HS1ZDataSegment early = new HS1ZDataSegment((HS1IncidentCase)opened, 9, 0, 500, ZRangeType.Low);
+			Assert.Equal(new[] { 1000, 1000 }, new[] { early.StartTime, early.EndTime });
 		}
 
 		[Fact]

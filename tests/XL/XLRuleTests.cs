@@ -45,6 +45,12 @@ namespace Zentevik.LanmeBex.DataSDK.Tests.XL
 		}
 
 		[Fact]
+		public void ProprietaryEventIsNotInternal()
+		{
+			Assert.True(MonitorEvent.NotInternalEvent(Decode(XLFiles.Event(50, 1234)).Single()));
+		}
+
+		[Fact]
 		public void DecodingStopsAtARecordTooShortOrCutOff()
 		{
 			byte[] cut_off = XLFiles.Event(5, 300).Take(6).ToArray();

@@ -93,13 +93,11 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
         }
 
         public static void Xform(Graphics gc, CoordinateSpace dest, CoordinateSpace src, ref Rectangle r) {
-            // Unlike the other overloads, the second point is the size itself, treated as a point
-            // rather than as the far corner, so it picks up any translation in the transform.
-            Point[] pts = new Point[] { r.Location, new Point(r.Width, r.Height) };
+            Point[] pts = new Point[] { r.Location, new Point(r.X + r.Width, r.Y + r.Height) };
             gc.TransformPoints(dest, src, pts);
             r.Location = pts[0];
-            r.Width = pts[1].X;
-            r.Height = pts[1].Y;
+            r.Width = pts[1].X - pts[0].X;
+            r.Height = pts[1].Y - pts[0].Y;
         }
 
         public static void Xform(Matrix xformer, ref RectangleF r) {

@@ -352,7 +352,7 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
                     }
 
                     float right = exposed_rect.Right;
-                    if (right + layout_mode.MinorGridIncrement_X <= mMinXmm)
+                    if (right + layout_mode.MinorGridIncrement_X <= mMaxXmm)
                     {
                         right += layout_mode.MinorGridIncrement_X; // add an extra grid line if it is in range
                     }
@@ -742,7 +742,7 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
                         // transform, so values outside MinMv..MaxMv are cut off at the strip's
                         // voltage limits.
                         RectangleF clip_rect = new RectangleF(0, (float)MinMv / (float)ds.LSBUnit, e, (MaxMv - MinMv) / (float)ds.LSBUnit);
-                        gc.Clip = new Region(clip_rect);
+                        gc.SetClip(clip_rect);
 
                         using (Pen line_pen = DataPen)
                         {
@@ -923,7 +923,7 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
                         StringAlignment h_align = rightJustify ? StringAlignment.Far : StringAlignment.Near;
                         // Captions above the baseline hang downward from the marker's end, and
                         // those below it sit upward from it, so the text stays inside the grid.
-                        StringAlignment v_align = yOffset < 0F ? StringAlignment.Near : StringAlignment.Far;
+                        StringAlignment v_align = yOffset < 0F ? StringAlignment.Far : StringAlignment.Near;
 
                         this.DrawText(gc, monitorEvent.Caption, EventFont, brush, points[0], h_align, v_align);
                     }
@@ -997,13 +997,19 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
         {
             if (disposing)
             {
-                // Only the transform is released here. The pens and brushes are disposed where
-                // they are created.
+                // The transform and the cached fonts are released here. The pens and brushes are
+                // disposed where they are created.
                 if (mStripXformer != null)
                 {
                     mStripXformer.Dispose();
                     mStripXformer = null;
                 }
+                foreach (Font font in new[] { mLabelFont, mLeadIdFont, mEventFont })
+                {
+                    if (font != null)
+                        font.Dispose();
+                }
+                mLabelFont = mLeadIdFont = mEventFont = null;
             }
         }
 

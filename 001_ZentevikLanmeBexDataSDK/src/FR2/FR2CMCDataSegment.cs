@@ -109,8 +109,8 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
             get
             {
                 // With a 0.1 span over 40 mm, each mm is 0.0025 units, so ±0.05 maps to +20 and
-                // -20 mm.
-                return (int)Math.Ceiling((double)ScaleMax / Yunit_per_mm);
+                // -20 mm; decimal keeps the quotient exact.
+                return (int)Math.Ceiling(ScaleMax / ((mScaleMax - mScaleMin) / Yheight_mm));
             }
         }
 
@@ -118,7 +118,7 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
         {
             get
             {
-                return (int)Math.Floor((double)ScaleMin / Yunit_per_mm);
+                return (int)Math.Floor(ScaleMin / ((mScaleMax - mScaleMin) / Yheight_mm));
             }
         }
 

@@ -139,8 +139,10 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 							list.Add( uf_seg);
 						}
 					}
-					catch (Exception)
-					{}
+					catch (Exception e)
+					{
+						TraceLog.LogWarning("FR2 ECG segment at {0} not loaded on case {1}, exception {2}", t1, mCaseId, e);
+					}
 				}
 				
 				// The impedance segments below are produced only in research mode.
@@ -159,7 +161,10 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 					int cmc_n_blocks = (imp_n_samples * 2 + 511) / 512;
 					z_imagData_offset += 512 * cmc_n_blocks;
 				}
-				catch {}
+				catch (Exception e)
+				{
+					TraceLog.LogWarning("FR2 CMC segment at {0} not loaded on case {1}, exception {2}", t1, mCaseId, e);
+				}
 				
 				try
 				{
@@ -177,7 +182,10 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 					int n_blocks = (z_n_samples * 2 * 2 + 511) / 512;
 					z_realData_offset += 512 * n_blocks;
 				}
-				catch {}
+				catch (Exception e)
+				{
+					TraceLog.LogWarning("FR2 impedance segments at {0} not loaded on case {1}, exception {2}", t1, mCaseId, e);
+				}
 			}
 
 			return list;

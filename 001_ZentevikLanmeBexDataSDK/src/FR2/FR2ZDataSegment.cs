@@ -74,8 +74,8 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 			}
 		}
 		
-		public int Ymax_mm { get { return (int)Math.Ceiling( (double)ScaleMax / Yunit_per_mm); }}
-		public int Ymin_mm { get { return (int)Math.Floor( (double)ScaleMin / Yunit_per_mm); }}
+		public int Ymax_mm { get { return (int)Math.Ceiling( ScaleMax / ((mScaleMax - mScaleMin) / Yheight_mm)); }}
+		public int Ymin_mm { get { return (int)Math.Floor( ScaleMin / ((mScaleMax - mScaleMin) / Yheight_mm)); }}
 		/// <summary>
 		/// Range of 16182 over 40 mm, or about 404.55 ohms per mm.
 		/// </summary>

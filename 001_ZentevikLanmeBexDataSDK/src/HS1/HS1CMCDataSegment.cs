@@ -72,14 +72,14 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
         public int Ymax_mm {
             get {
                 // Rounded outward so the ruler covers the full scale; with 0.1 over 40 mm this is
-                // 0.05 / 0.0025 = 20 mm.
-                return (int) Math.Ceiling((double)ScaleMax / Yunit_per_mm);
+                // 0.05 / 0.0025 = 20 mm, exact in decimal.
+                return (int) Math.Ceiling(ScaleMax / ((mScaleMax - mScaleMin)/Yheight_mm));
             }
         }
 
         public int Ymin_mm {
             get {
-                return (int) Math.Floor((double)ScaleMin / Yunit_per_mm);
+                return (int) Math.Floor(ScaleMin / ((mScaleMax - mScaleMin)/Yheight_mm));
             }
         }
 

@@ -150,16 +150,22 @@ namespace Zentevik.LanmeBex.DataSDK.HS1 {
         }
 
         /// <summary>
-        /// This signals only if an entry for this device was still registered, and it removes that
-        /// entry.
+        /// This signals only if this instance was still registered, and it removes its entry; a
+        /// newer listener for the same device keeps its own.
         /// </summary>
         public void Abort() {
-            HS1Listener listener = GetListenerOutFromList(mRemoteEndPoint);
-
-            if (listener != null) {
+            if (TakeOutOfList()) {
                 mWaitEvent.Set();
 
                 CheckListener();
+            }
+        }
+
+        private bool TakeOutOfList() {
+            lock (sListeners) {
+                bool listed = sListeners.Contains(this);
+                sListeners.Remove(this);
+                return listed;
             }
         }
 
@@ -198,12 +204,11 @@ namespace Zentevik.LanmeBex.DataSDK.HS1 {
         }
 
         /// <summary>
-        /// If a connection already took the entry, the time-out does nothing, so that connection is
-        /// not lost.
+        /// If a connection already took the entry, or a newer listener replaced it, the time-out
+        /// does nothing, so that connection is not lost.
         /// </summary>
         private void OnTimeout(object target) {
-            HS1Listener listener = GetListenerOutFromList(mRemoteEndPoint);
-            if (listener != null) {
+            if (TakeOutOfList()) {
                 mWaitEvent.Set();
                 CheckListener();
             }

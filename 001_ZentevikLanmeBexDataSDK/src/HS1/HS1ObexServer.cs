@@ -183,6 +183,8 @@ namespace Zentevik.LanmeBex.DataSDK.HS1 {
 
             private void OnTimedOut(object obj) {
                 lock (this) {
+                    // A reply that comes after the time-out is no longer taken.
+                    mCorrelator = 0;
                     mErrorCode = ResponseCode.RequestTimeOut;
                 }
                 mWaitEvent.Set();

@@ -67,9 +67,10 @@ namespace Zentevik.LanmeBex.DataSDK.HS1 {
             if (start_t <= seg_time) {
                 mStartTime = seg_time;
                 // At 100 Hz one sample is 10 ms. For example, seg_time 1000, start_t 500 and end_t
-                // 3000 give a start of 1000 and 200 samples, capped at n_samples.
+                // 3000 give a start of 1000 and 200 samples, capped at n_samples; a window that
+                // ends before the data starts gives an empty segment.
                 int end_count = SampleDelta(end_t - mStartTime);
-                mNSamples = Math.Min(end_count, n_samples);
+                mNSamples = Math.Max(0, Math.Min(end_count, n_samples));
             }
             else if (start_t >= seg_end_t) {
                 // A window that starts after the data ends gives an empty segment.

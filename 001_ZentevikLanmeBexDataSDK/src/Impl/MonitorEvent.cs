@@ -52,7 +52,7 @@ namespace Zentevik.LanmeBex.DataSDK.Impl
             {
                 mEventType = t;
                 // proprietary event types are considered to be non-internal.
-                mIsInternalEvent = (IsOfInternalEventType(t) || (this is IProprietaryEvent));
+                mIsInternalEvent = (IsOfInternalEventType(t) && !(this is IProprietaryEvent));
             }
         }
         
