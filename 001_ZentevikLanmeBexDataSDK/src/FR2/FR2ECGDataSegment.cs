@@ -18,7 +18,7 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
             : base(incident_case, segment_id, start_msec, n_samples, file_offset)
 		{
             // Channel 0 and lead 128 for the filtered output.
-            mLeadID = 128;
+            mLeadID = ECGLeadLUT.PADS;
             mChannelID = 0; 
 		}
 

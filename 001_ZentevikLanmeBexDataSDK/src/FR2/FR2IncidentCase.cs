@@ -151,7 +151,7 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 
 				try
 				{
-					int imp_n_samples = ECGDataSegment.SampleDelta( t2 - t1 + 1, 50);
+					int imp_n_samples = ECGDataSegment.SampleDelta( t2 - t1 + 1, FR2CMCDataSegment.SamplingRate);
 
 					FR2CMCDataSegment cmc_seg = new FR2CMCDataSegment( this, list.Count, t1, imp_n_samples, z_imagData_offset);
 					list.Add( cmc_seg);
@@ -168,7 +168,7 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 				
 				try
 				{
-					int z_n_samples = ECGDataSegment.SampleDelta( t2 - t1 + 1, 2);
+					int z_n_samples = ECGDataSegment.SampleDelta( t2 - t1 + 1, FR2ZDataSegment.SamplingRate);
 
 					// create seg
 					FR2ZrealDataSegment zr_seg = new FR2ZrealDataSegment( this, list.Count, t1, z_n_samples, z_realData_offset);

@@ -8,7 +8,7 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 		/// Lead ID 128 and the sample index comes from the event's EDBT.
 		/// </summary>
 		public FR2StartECGEvent( byte[] ev_data)
-			: base( MonitorEventType.startofECG, SegmentDataType.ECGData, 128, FR2Event.EDBT( ev_data))
+			: base( MonitorEventType.startofECG, SegmentDataType.ECGData, ECGLeadLUT.PADS, FR2Event.EDBT( ev_data))
 		{
 		}
 	}

@@ -20,7 +20,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
         protected HS1CMCDataSegment(IncidentCase incident_case, int seg_id, string data_file_name) : base(incident_case) {
 			mBigEndian = true;
 			mFilename = data_file_name;
-			mFileOffset = 42; 
+			mFileOffset = CodLeadDataFile.DATA_OFFSET; 
 			mSampleRate = 50; 
             mLeadID = ECGLeadLUT.Lookup("cmc"); 
             mChannelID = 2;

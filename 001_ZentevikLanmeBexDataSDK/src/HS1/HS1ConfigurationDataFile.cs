@@ -44,7 +44,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                     this.mConfiguration = new FRxConfiguration(buf, ref offset);
                     break;
 
-                case 28:
+                case G5Configuration.DATA_SIZE:
                     this.mConfiguration = new G5Configuration(buf, ref offset);
                     break;
 

@@ -15,7 +15,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
         protected HS1ECGDataSegment(IncidentCase incident_case, int seg_id, string data_file_name) : base(incident_case, seg_id, data_file_name) {
 			mChannelID = 0;
 			// Overrides the unfiltered lead and channel set by the base constructor.
-			mLeadID = 128;
+			mLeadID = ECGLeadLUT.PADS;
 		}
 
         protected HS1ECGDataSegment(HS1ECGDataSegment another) : base(another) { }

@@ -157,8 +157,8 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                             changeEvts.Sort();
                             int nextStart = dataFile.StartTime;
                             // stopTime is the end of the Z data: StartTime plus the span MSecDelta
-                            // returns for DataLength at 100.
-                            int stopTime = nextStart + ECGDataSegment.MSecDelta(dataFile.DataLength, 100);
+                            // returns for DataLength at the Z sampling rate.
+                            int stopTime = nextStart + ECGDataSegment.MSecDelta(dataFile.DataLength, HS1ZDataSegment.SamplingRate);
                             // Until the first change event, the range is assumed to be Low.
                             ZRangeType range = ZRangeType.Low;// by default, start with 'low'
                             for (int i = 0; i < changeEvts.Count && nextStart < stopTime; ++i)
@@ -307,7 +307,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                     using (Stream evt_stream = SubDataStream(evt_file))
                     {
                         // Strip off the patient information.
-                        IoUtil.Seek(evt_stream, 36);
+                        IoUtil.Seek(evt_stream, FileHeader.SIZE);
                         bool isFRx = false;
                         HS1DeviceInfo devInfo = DeviceInfo as HS1DeviceInfo;
                         if (devInfo != null)
@@ -364,7 +364,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                                 Events.Select(PsmDecisionEvent.SelectZRangeChangeEvent);
                             changeEvts.Sort();
                             int nextStart = dataFile.StartTime;
-                            int stopTime = nextStart + ECGDataSegment.MSecDelta(dataFile.DataLength, 100);
+                            int stopTime = nextStart + ECGDataSegment.MSecDelta(dataFile.DataLength, HS1ZDataSegment.SamplingRate);
                             // Until the first change event, the range is assumed to be Low.
                             ZRangeType range = ZRangeType.Low;// by default, start with 'low'
                             for (int i = 0; i < changeEvts.Count && nextStart < stopTime; ++i)

@@ -132,12 +132,12 @@ namespace Zentevik.LanmeBex.DataSDK.HS1 {
         }
 
         /// <summary>
-        /// The timer is one-shot (period -1). This blocks until a connection arrives, the timer
+        /// The timer is one-shot (period Timeout.Infinite). This blocks until a connection arrives, the timer
         /// fires, Abort runs, or a newer listener for the same device replaces this one. Only the
         /// first case returns a connection; the others return null.
         /// </summary>
         public ServerSideConnection Wait(int time_out_ms) {
-            Timer timer = new Timer(new TimerCallback(OnTimeout), this, time_out_ms, -1);
+            Timer timer = new Timer(new TimerCallback(OnTimeout), this, time_out_ms, Timeout.Infinite);
             Timer oldTimer = Interlocked.Exchange(ref mTimer, timer) as Timer;
             if (oldTimer != null) {
                 oldTimer.Dispose();

@@ -145,7 +145,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1 {
             /// LastResponseCode reports the time-out. The timer is disposed when the call returns.
             /// </summary>
             public byte[] Wait(int t_out_ms) {
-                using (Timer timer = new Timer(new TimerCallback(OnTimedOut), null, t_out_ms, -1)) {
+                using (Timer timer = new Timer(new TimerCallback(OnTimedOut), null, t_out_ms, Timeout.Infinite)) {
                     try {
                         mWaitEvent.WaitOne();
                         lock (this) {
@@ -302,7 +302,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1 {
                         RequestPacket req = mConnection.ReceiveRequest();
                         switch (req.OpCode) {
                             case ObexOpCode.Connect:
-                                mConnection.SendPacket(new ConnectResponsePacket((ResponseCode)0xA0));
+                                mConnection.SendPacket(new ConnectResponsePacket(ResponseCode.OK));
                                 break;
 
                             case ObexOpCode.Disconnect:

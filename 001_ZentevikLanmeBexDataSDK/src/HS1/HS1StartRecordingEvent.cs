@@ -17,7 +17,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
 		/// The uint counts are cast to int, so values above int.MaxValue become negative. The -1
 		/// defaults are always overwritten.
 		/// </summary>
-		public HS1StartRecordingEvent(uint count, uint use_count) : base(MonitorEventType.StartRecording, SegmentDataType.ECGData, 128, 0) {
+		public HS1StartRecordingEvent(uint count, uint use_count) : base(MonitorEventType.StartRecording, SegmentDataType.ECGData, ECGLeadLUT.PADS, 0) {
 			mUseCount = (int)use_count;
 			mCount = (int)count;
 		}

@@ -20,7 +20,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
         protected HS1UnfilteredECGDataSegment(IncidentCase incident_case, int seg_id, string data_file_name) : base(incident_case) {
 			mBigEndian = true;
 			mFilename = data_file_name;
-			mFileOffset = 42; 
+			mFileOffset = CodLeadDataFile.DATA_OFFSET; 
 			mSampleRate = 200; 
 			// Each count is 0.0025; the display range of plus or minus 2 equals plus or minus 800
 			// counts.

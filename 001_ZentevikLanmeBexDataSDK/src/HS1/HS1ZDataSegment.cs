@@ -25,7 +25,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1 {
             : base(incident_case) {
             this.mBigEndian = true;
             mFilename = data_file_name;
-            mFileOffset = 42;
+            mFileOffset = CodLeadDataFile.DATA_OFFSET;
             mSampleRate = HS1ZDataSegment.SamplingRate; // hz
             mLeadID = Zentevik.LanmeBex.DataSDK.ECGLeadLUT.Lookup("pci");
             mChannelID = 1;

@@ -9,7 +9,7 @@ namespace Zentevik.LanmeBex.DataSDK.Impl {
 		  /// </summary>
 		  public
 			PatientAgeTypeEvent(bool is_pediatric)
-			: this((MonitorEventType)253, is_pediatric) {
+			: this(MonitorEventType.patientAgeType, is_pediatric) {
 		  }
 		  public
 			PatientAgeTypeEvent(MonitorEventType ev_type,

@@ -23,11 +23,11 @@ namespace Zentevik.LanmeBex.DataSDK.IrDA
 			mDeviceID = new IrDADeviceID(id);
 
 			int name_len = 0;
-			while (name_len < 22 && buf[offset + 4 + name_len] != 0)
+			while (name_len < 22 && buf[offset + IrDADeviceID.Length + name_len] != 0)
 			{
 				name_len++;
 			}
-			mDeviceName = Encoding.ASCII.GetString(buf, offset + 4, name_len);
+			mDeviceName = Encoding.ASCII.GetString(buf, offset + IrDADeviceID.Length, name_len);
 			mHints = (IrDAHints)(buf[offset + 26] | (buf[offset + 27] << 8));
 			mCharacterSet = (IrDACharacterSet)buf[offset + 28];
 		}
