@@ -91,7 +91,7 @@ namespace WelriTra
                 // Each pair of hex digits becomes one byte, so "0001" writes 00 then 01.
                 for (int i = 0; i < fileIdent.Length / 2; i++)
                 {
-                    string twobytes = fileIdent.Substring(i * 2, 2).ToString();
+                    string twobytes = fileIdent.Substring(i * 2, 2);
                     byte writeByte = Byte.Parse(twobytes, System.Globalization.NumberStyles.HexNumber);
                     bw.Write(writeByte);
                 }
@@ -500,7 +500,7 @@ namespace WelriTra
                 // Only the text after the first space is kept: "10 mm/mV" gives "mm/mV". With no
                 // space IndexOf returns -1, so the whole string is kept.
                 sUnits = sUnits.Substring(sUnits.IndexOf(" ") + 1, sUnits.Length - (sUnits.IndexOf(" ") + 1));
-                WriteString(bw, Convert.ToString(sUnits), 20);
+                WriteString(bw, sUnits, 20);
 
                 //Acquisition Signal Frequency
                 Write32BitNumber(bw, i12.ECGData.SamplingRate);
@@ -624,7 +624,7 @@ namespace WelriTra
             // Hex text is turned into raw bytes two digits at a time, so "7ff8" writes 7F F8.
             for (int i = 0; i < s.Length / 2; i++)
             {
-                string twobytes = s.Substring(i * 2, 2).ToString();
+                string twobytes = s.Substring(i * 2, 2);
                 byte writeByte = Byte.Parse(twobytes, System.Globalization.NumberStyles.HexNumber);
                 bw.Write(writeByte);
             }
@@ -741,7 +741,7 @@ namespace WelriTra
             {
                 for (int i = 0; i < s.Length / 2; i++)
                 {
-                    string twobytes = s.Substring(i * 2, 2).ToString();
+                    string twobytes = s.Substring(i * 2, 2);
                     byte writeByte = Byte.Parse(twobytes, System.Globalization.NumberStyles.HexNumber);
                     bw.Write(writeByte);
                 }

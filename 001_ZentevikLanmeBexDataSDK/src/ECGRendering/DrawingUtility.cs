@@ -24,8 +24,8 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
         /// <returns></returns>
         public static Matrix Pixel2mmXformer(Graphics gc) {
             // Pixels per millimetre; at 96 DPI this is about 3.78.
-            double scalex = (double)gc.DpiX / 25.4;
-            double scaley = (double)gc.DpiY / 25.4;
+            double scalex = gc.DpiX / 25.4;
+            double scaley = gc.DpiY / 25.4;
             return new Matrix((float)(1.0 / scalex), 0, 0, (float)(1.0 / scaley), 0, 0);
         }
 
@@ -35,8 +35,8 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
         /// <param name="gc"></param>
         /// <returns></returns>
         public static Matrix Mm2PixelXformer(Graphics gc) {
-            double scalex = (double)gc.DpiX / 25.4;
-            double scaley = (double)gc.DpiY / 25.4;
+            double scalex = gc.DpiX / 25.4;
+            double scaley = gc.DpiY / 25.4;
             return new Matrix((float)scalex, 0, 0, (float)scaley, 0, 0);
         }
 
@@ -47,8 +47,8 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
         /// <returns></returns>
         public static Matrix Pixel2Inch100thXformer(Graphics gc) {
             // Pixels per 0.01 inch; at 96 DPI this is 0.96.
-            double scalex = (double)gc.DpiX / 100.0;
-            double scaley = (double)gc.DpiY / 100.0;
+            double scalex = gc.DpiX / 100.0;
+            double scaley = gc.DpiY / 100.0;
             return new Matrix((float)(1 / scalex), 0, 0, (float)(1 / scaley), 0, 0);
         }
 
@@ -58,8 +58,8 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
         /// <param name="gc"></param>
         /// <returns></returns>
         public static Matrix Inch100th2PixelXformer(Graphics gc) {
-            double scalex = (double)gc.DpiX / 100.0;
-            double scaley = (double)gc.DpiY / 100.0;
+            double scalex = gc.DpiX / 100.0;
+            double scaley = gc.DpiY / 100.0;
             return new Matrix((float)scalex, 0, 0, (float)scaley, 0, 0);
         }
 

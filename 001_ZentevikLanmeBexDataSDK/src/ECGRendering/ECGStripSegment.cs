@@ -101,7 +101,7 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
             // size width = time length represent in position (msec_length / msec_per_mm);
             // height = voltage length represent in position (y1-y2)
             // and since we need make 1mm = 1milimeter, so the rounding up whole number of mm length of width will be the value of the width.
-            mSize_mm = new SizeF((float)Math.Ceiling(mMaxXmm), (float)rendering_hints.Yheight_mm);
+            mSize_mm = new SizeF((float)Math.Ceiling(mMaxXmm), rendering_hints.Yheight_mm);
 
             #endregion //
 
@@ -741,7 +741,7 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
                         // The clip is expressed in raw sample units, matching the scaled
                         // transform, so values outside MinMv..MaxMv are cut off at the strip's
                         // voltage limits.
-                        RectangleF clip_rect = new RectangleF(0, (float)MinMv / (float)ds.LSBUnit, e, (MaxMv - MinMv) / (float)ds.LSBUnit);
+                        RectangleF clip_rect = new RectangleF(0, MinMv / (float)ds.LSBUnit, e, (MaxMv - MinMv) / (float)ds.LSBUnit);
                         gc.SetClip(clip_rect);
 
                         using (Pen line_pen = DataPen)

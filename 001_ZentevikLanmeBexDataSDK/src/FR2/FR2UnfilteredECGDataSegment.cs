@@ -123,7 +123,7 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
         {
             get
             {
-                return (int)Math.Ceiling( (double)ScaleMax / (double)Yunit_per_mm );
+                return (int)Math.Ceiling( (double)ScaleMax / Yunit_per_mm );
             }
         }
 
@@ -131,7 +131,7 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
         {
             get
             {
-                return (int)Math.Floor( (double)ScaleMin / (double)Yunit_per_mm );
+                return (int)Math.Floor( (double)ScaleMin / Yunit_per_mm );
             }
         }
 
@@ -139,7 +139,7 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
         {
             get
             {
-                return (float)((mScaleMax - mScaleMin) / (decimal)Yheight_mm);
+                return (float)((mScaleMax - mScaleMin) / Yheight_mm);
             }
         }
 

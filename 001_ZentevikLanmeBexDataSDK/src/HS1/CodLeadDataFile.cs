@@ -45,7 +45,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
             {
                 if (data != null)
                 {
-                    ((IDisposable)data).Dispose();
+                    data.Dispose();
                 }
             }
         }

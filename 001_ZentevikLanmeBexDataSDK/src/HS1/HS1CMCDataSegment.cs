@@ -15,7 +15,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
 	{
         private string mFilename;
 
-        public HS1CMCDataSegment(HS1IncidentCase incident_case, int seg_id) : this((IncidentCase)incident_case, seg_id, incident_case.GetDataFilename("d30")) { }
+        public HS1CMCDataSegment(HS1IncidentCase incident_case, int seg_id) : this(incident_case, seg_id, incident_case.GetDataFilename("d30")) { }
 
         protected HS1CMCDataSegment(IncidentCase incident_case, int seg_id, string data_file_name) : base(incident_case) {
 			mBigEndian = true;

@@ -22,7 +22,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
             this.mDeviceInfoRecord = new DeviceInfoRecord();
             // The record header size must match the body that Serialize writes later, or the
             // reader will choose the wrong type.
-            this.mRecordHeader = new RecordHeader(CdrSystemEventType.UNIT_CONFIG, (ushort)config.DataSize);
+            this.mRecordHeader = new RecordHeader(CdrSystemEventType.UNIT_CONFIG, config.DataSize);
             this.mConfiguration = config;
         }
 

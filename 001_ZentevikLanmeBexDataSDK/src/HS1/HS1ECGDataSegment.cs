@@ -10,7 +10,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
 	/// </summary>
 	internal class HS1ECGDataSegment : HS1UnfilteredECGDataSegment
 	{
-        public HS1ECGDataSegment(HS1IncidentCase incident_case, int seg_id) : this((IncidentCase)incident_case, seg_id, incident_case.GetDataFilename("d06")) { }
+        public HS1ECGDataSegment(HS1IncidentCase incident_case, int seg_id) : this(incident_case, seg_id, incident_case.GetDataFilename("d06")) { }
 
         protected HS1ECGDataSegment(IncidentCase incident_case, int seg_id, string data_file_name) : base(incident_case, seg_id, data_file_name) {
 			mChannelID = 0;

@@ -22,7 +22,7 @@ namespace Zentevik.LanmeBex.DataSDK.Impl
         /// Passing null yields the zero-joule default energy.
         /// </summary>
         public ChargeEvent(MonitorEventType t) :
-            this(t,(Measurement)null)
+            this(t, null)
         {
         }
         private Measurement mEnergy;

@@ -52,8 +52,8 @@ namespace Zentevik.LanmeBex.DataSDK.MRx
         {
             // The base fields come first, then dt and dz, in that fixed order.
             base.Serialize(evt);
-            evt.Add((IMeasurement)mDt);
-            evt.Add((IMeasurement)mDz);
+            evt.Add(mDt);
+            evt.Add(mDz);
         }
 
         #endregion

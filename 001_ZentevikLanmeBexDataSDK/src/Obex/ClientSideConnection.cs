@@ -27,7 +27,7 @@ namespace Zentevik.LanmeBex.DataSDK.Obex
             ConnectResponsePacket response = (ConnectResponsePacket)ResponsePacket.Receive(mTransport, true);
             if (response.ResponseCode == ResponseCode.OK)
             {
-                mPeerMaxPacketLength = Math.Max((int)Packet.MinimumMaxPacketLength, (int)response.MaxPacketLength);
+                mPeerMaxPacketLength = Math.Max(Packet.MinimumMaxPacketLength, response.MaxPacketLength);
             }
             return response.ResponseCode;
         }

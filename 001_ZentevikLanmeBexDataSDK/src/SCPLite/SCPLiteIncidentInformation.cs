@@ -125,7 +125,7 @@ namespace Zentevik.LanmeBex.DataSDK.SCPLite
 			}
 
 			// The year is two little-endian bytes; for example 0xE3,0x07 gives 227 + 7*256 = 2019.
-			mCaseTime = new DateTime( (int)date[0] + (int)date[1]*256, date[2],
+			mCaseTime = new DateTime( date[0] + date[1]*256, date[2],
 									  date[3],
 									  time[0], time[1], time[2]);
 		}
@@ -145,7 +145,7 @@ namespace Zentevik.LanmeBex.DataSDK.SCPLite
 			len = (len_bytes[0] == 0) ? len_bytes[1] : len_bytes[0];
 			data = new byte[ len];
 			// A zero length yields an empty data array, and no read is attempted.
-			if (len != 0 && s.Read( data, 0, (int)len) != len)
+			if (len != 0 && s.Read( data, 0, len) != len)
 			{
 				throw new EndOfStreamException( string.Format("while reading {0} bytes of data field of tag '{1}'", len, tag_id));
 			}

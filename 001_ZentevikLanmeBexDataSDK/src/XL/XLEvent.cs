@@ -101,18 +101,18 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 					index = evb.GetValueAt(4, out sos_sample_position);
 					switch (sos_data_type)
 					{
-						case (byte) 0: // derived ECG ; ecg_channel contains type
-                            ev = new StartOfSegmentEvent(MonitorEventType.ecgSegmentStart, Zentevik.LanmeBex.DataSDK.Impl.SegmentDataType.ECGData, (int) sos_ecg_channel, sos_sample_position);
+						case 0: // derived ECG ; ecg_channel contains type
+                            ev = new StartOfSegmentEvent(MonitorEventType.ecgSegmentStart, Zentevik.LanmeBex.DataSDK.Impl.SegmentDataType.ECGData, sos_ecg_channel, sos_sample_position);
 							break;
-						case (byte) 1: // pci data
+						case 1: // pci data
                             // PCI segments get the channel code for "pci" instead of the value
                             // stored in the record, and are marked internal.
                             sos_ecg_channel = (short) ECGLeadLUT.Lookup("pci");
                             ev = new StartOfSegmentEvent(Zentevik.LanmeBex.DataSDK.Impl.SegmentDataType.PCIData, sos_ecg_channel, sos_sample_position);
 							ev.IsInternalEvent = true;
 							break;
-						case (byte) 2: // medea uses for pcm data
-                            ev = new StartOfSegmentEvent(MonitorEventType.audioSegmentStart, Zentevik.LanmeBex.DataSDK.Impl.SegmentDataType.AudioData, (int)sos_ecg_channel, sos_sample_position);
+						case 2: // medea uses for pcm data
+                            ev = new StartOfSegmentEvent(MonitorEventType.audioSegmentStart, Zentevik.LanmeBex.DataSDK.Impl.SegmentDataType.AudioData, sos_ecg_channel, sos_sample_position);
 							break;
 						default:
                             ev = new UnknownEvent("Unknown data type " + sos_data_type + " in XL event type 0");
@@ -136,9 +136,9 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 					index = evb.GetValueAt(11, out events_close);
 					// The shock is flagged with delivered == 0, which by the field note above is
 					// the transtelephonic case.
-					ev = new ShockEvent(EvLut.lookup(evb.EventId), (int) pulse_count, 
-						new Measurement((int) impedance, MeasurementUnit.ohms, MeasurementType.ptImpedance), 
-						new Measurement((int) energy, MeasurementUnit.joules, MeasurementType.energy), delivered == 0);
+					ev = new ShockEvent(EvLut.lookup(evb.EventId), pulse_count, 
+						new Measurement(impedance, MeasurementUnit.ohms, MeasurementType.ptImpedance), 
+						new Measurement(energy, MeasurementUnit.joules, MeasurementType.energy), delivered == 0);
 				} break;
 			case 3: // A_Pace //3, // start of pacing
 			case 4: // E_Pace //4, // delivered pacing
@@ -238,15 +238,15 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 					// an alarm will not occur if we know the hr value cannot violste the low limit
 					if (hi)
 					{
-						limit = new Measurement((int) hi_limit, MeasurementUnit.bpm, MeasurementType.hrHiLimit);
+						limit = new Measurement(hi_limit, MeasurementUnit.bpm, MeasurementType.hrHiLimit);
 						// The limit not violated is still attached so both bounds are kept with
 						// the event.
-						low_mes =  new Measurement((int)low_limit, MeasurementUnit.bpm, MeasurementType.hrLowLimit);
+						low_mes =  new Measurement(low_limit, MeasurementUnit.bpm, MeasurementType.hrLowLimit);
 					}
 					else
 					{
-						limit = new Measurement((int) low_limit, MeasurementUnit.bpm, MeasurementType.hrLowLimit);
-						low_mes =  new Measurement((int)hi_limit, MeasurementUnit.bpm, MeasurementType.hrHiLimit);
+						limit = new Measurement(low_limit, MeasurementUnit.bpm, MeasurementType.hrLowLimit);
+						low_mes =  new Measurement(hi_limit, MeasurementUnit.bpm, MeasurementType.hrHiLimit);
 					}
 					ev = new SCPLiteHeartRateAlarmEvent(new HeartRate(hr, MeasurementUnit.bpm), limit, hi,	low_mes);
 					if (hi)
@@ -268,14 +268,14 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 					// The SpO2 value is the one GetValueAt returns, not the out value; the out
 					// variable is reused for both fields.
 					SpO2 spo2_val = new SpO2(evb.GetValueAt(1, out spo2_raw), MeasurementUnit.percent);
-					Measurement limit_val = new Measurement((int) evb.GetValueAt(3, out spo2_raw), MeasurementUnit.percent, MeasurementType.spo2LowLimit);
+					Measurement limit_val = new Measurement(evb.GetValueAt(3, out spo2_raw), MeasurementUnit.percent, MeasurementType.spo2LowLimit);
 					ev = new SpO2AlarmEvent(spo2_val , limit_val, false); // low limit alarm
 				} break;
 			case 19: // E_Charging
 				{
 					short energy;
 					int index = evb.GetValueAt(2, out energy);
-					ev = new ChargeEvent(EvLut.lookup(evb.EventId), new Measurement((int) energy, MeasurementUnit.joules, MeasurementType.energy));
+					ev = new ChargeEvent(EvLut.lookup(evb.EventId), new Measurement(energy, MeasurementUnit.joules, MeasurementType.energy));
 				} break;
 			case 20://C_Charged, //20, // device is charged
 				{
@@ -285,7 +285,7 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 //				8-9		N	J		Charge level
 					short charge_level;
 					int index = evb.GetValueAt(1, out charge_level);
-					ev = new ChargeEvent(EvLut.lookup(evb.EventId), new Measurement((int) charge_level, MeasurementUnit.joules, MeasurementType.energy));
+					ev = new ChargeEvent(EvLut.lookup(evb.EventId), new Measurement(charge_level, MeasurementUnit.joules, MeasurementType.energy));
 				} break;
 			case 21: //MarkEvent //21,
 				{
@@ -362,7 +362,7 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 //					Bit 1-15: reserved.
 					short new_lead;
 					int index = evb.GetValueAt(1, out new_lead);
-					ev = new LeadChangeEvent((int) new_lead);
+					ev = new LeadChangeEvent(new_lead);
 				} break;
 			case 33: //DefibReady //33, // A_DefibReady // defibrillator ready
 				{

@@ -135,7 +135,7 @@ namespace Zentevik.LanmeBex.DataSDK.XL
             for (int index = 0; index < evs.Count; index++)
             {
                 IStartOfSegmentEvent sos_event = evs[index] as IStartOfSegmentEvent;
-                if (sos_event == null || (int)sos_event.DataType != (int)SegmentDataType.ECGData)
+                if (sos_event == null || sos_event.DataType != SegmentDataType.ECGData)
                 {
                     continue;
                 }
