@@ -49,8 +49,7 @@ namespace Zentevik.LanmeBex.DataSDK
         /// </summary>
         public ECGDataSegmentCollection GetSegments(int index)
         {
-            ECGDataSegmentCollection pcol = Values[index];
-            return new ECGDataSegmentCollection(pcol);
+            return new ECGDataSegmentCollection(Values[index]);
         }
 
         public int GetLeadID(int index)

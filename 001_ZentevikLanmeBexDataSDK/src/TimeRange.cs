@@ -84,9 +84,7 @@ namespace Zentevik.LanmeBex.DataSDK
 		public static bool AreOverlap(TimeRange r1, TimeRange r2)
 		{
 			// Ranges that only touch at an endpoint do not overlap.
-			bool retval = r1.BeginMsec < r2.EndMsec && r2.BeginMsec < r1.EndMsec;
-
-			return retval;
+			return r1.BeginMsec < r2.EndMsec && r2.BeginMsec < r1.EndMsec;
 		}
 	}
 

@@ -682,8 +682,7 @@ namespace WelriTra
             int endIndex = data.IndexOf("</pacepulses>");
             if (index == -1 || endIndex == -1)
             {
-                int[] ary = new int[0];
-                return ary;
+                return new int[0];
             }
             // 13 is the length of "</pacepulses>", so the slice ends just after the closing tag.
             data = data.Substring(index, (endIndex + 13) - index);
@@ -810,8 +809,7 @@ namespace WelriTra
 				}
 			}
 
-            MemoryStream strippedStream = new MemoryStream(fileDataBin2);
-            return strippedStream;
+            return new MemoryStream(fileDataBin2);
 		}
 
         private void WriteWaves(BinaryWriter bw)

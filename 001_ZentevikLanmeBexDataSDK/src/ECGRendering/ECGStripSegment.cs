@@ -571,7 +571,7 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
             // Zero is formatted on its own so it shows as "0" and not in exponent form.
             if (mv_value == 0F)
             {
-                text = text = String.Format("{0:#0.#}", mv_value);
+                text = String.Format("{0:#0.#}", mv_value);
             }
             else if (this.MvPerMM >= 1000F)
             {

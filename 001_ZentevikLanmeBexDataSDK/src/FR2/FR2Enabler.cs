@@ -37,8 +37,7 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 		{
 			try
 			{
-                IncidentCase fr2_case = new FR2IncidentCase(cod_file);
-				return fr2_case;
+				return new FR2IncidentCase(cod_file);
 			}
 			catch (UncongenialException)
 			{

@@ -341,8 +341,7 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 
         public override IncidentCase IntelligentClone()
 		{
-			FR2IncidentCase result = new FR2IncidentCase( this);
-			return result;
+			return new FR2IncidentCase( this);
 		}
 
 		/// <summary>

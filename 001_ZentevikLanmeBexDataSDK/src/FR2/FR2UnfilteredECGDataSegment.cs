@@ -107,8 +107,7 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
             {
                 if (mFilename != null)
                 {
-                    Stream st = mCase.SubDataStream(mFilename);
-                    return st;
+                    return mCase.SubDataStream(mFilename);
                 }
                 else
                 {

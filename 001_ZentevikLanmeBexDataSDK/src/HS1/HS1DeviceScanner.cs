@@ -78,8 +78,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
             // Blocks until the gate opens, so discovery runs at most about once per throttle
             // period across all callers.
             Throttle();
-            IrDADeviceInfo[] retval = IrDADiscovery.DiscoverDevices();
-            return retval;
+            return IrDADiscovery.DiscoverDevices();
         }
     }
 }

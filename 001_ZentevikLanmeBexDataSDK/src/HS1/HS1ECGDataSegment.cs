@@ -38,8 +38,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
             if (zoom_factor > 0) {
                 int[] scratch = new int[source_count];
                 int data_retrieved = base.GetData(source_offset, source_count, ref scratch, 0);
-                data_retrieved = ECG200Filter.Apply(scratch, data_retrieved, event_zoom_offset, zoom_factor, data, out_offset);
-                return data_retrieved;
+                return ECG200Filter.Apply(scratch, data_retrieved, event_zoom_offset, zoom_factor, data, out_offset);
             }
             return 0;
         }

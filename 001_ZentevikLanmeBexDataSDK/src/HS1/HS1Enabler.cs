@@ -7,7 +7,6 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
     using HicUtility = Zentevik.LanmeBex.DataSDK.Hic.HicUtility;
     using HicMemberFilenameMap = Zentevik.LanmeBex.DataSDK.Hic.HicMemberFilenameMap;
     using IHicWriter = Zentevik.LanmeBex.DataSDK.Hic.IHicWriter;
-    using IncidentCase = Zentevik.LanmeBex.DataSDK.Impl.IncidentCase;
     using LocalFileDataStore = Zentevik.LanmeBex.DataSDK.Impl.LocalFileDataStore;
     using UncongenialException = Zentevik.LanmeBex.DataSDK.Impl.UncongenialException;
 
@@ -43,8 +42,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                 // The newer COD format is tried first. An UncongenialException means the file is
                 // not of that format and is passed over silently; other errors are logged before
                 // the older format is tried.
-                IncidentCase case_cod = new HS1IncidentCaseCod(hic_file);
-                return case_cod;
+                return new HS1IncidentCaseCod(hic_file);
             }
             catch (UncongenialException)
             {
@@ -56,8 +54,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
 
             try
             {
-                IncidentCase case_sav = new HS1IncidentCase(hic_file);
-                return case_sav;
+                return new HS1IncidentCase(hic_file);
             }
             catch (UncongenialException)
             {

@@ -226,8 +226,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
         /// <returns>A copy of the case</returns>
         public override IncidentCase IntelligentClone()
         {
-            HS1IncidentCase o_clone = new HS1IncidentCase(this);
-            return o_clone;
+            return new HS1IncidentCase(this);
         }
 		#endregion
 
@@ -317,8 +316,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                         // The COD parser takes the first event's elapsed time as the power-on
                         // time. Unlike the non-COD case, this loader never replaces the epoch.
                         HS1Event evts = new HS1EventParserCod(isFRx);
-                        MonitorEventCollection list = evts.DecodeEvents(evt_stream);
-                        return list;
+                        return evts.DecodeEvents(evt_stream);
                     }
                 }
                 catch (Exception ex)
@@ -427,8 +425,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
         /// <returns>A copy of the case</returns>
         public override IncidentCase IntelligentClone()
         {
-            HS1IncidentCaseCod o_clone = new HS1IncidentCaseCod(this);
-            return o_clone;
+            return new HS1IncidentCaseCod(this);
         }
         #endregion
     }

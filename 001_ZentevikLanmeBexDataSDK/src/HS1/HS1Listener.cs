@@ -145,8 +145,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1 {
 
             mWaitEvent.WaitOne();
             // Exchange hands the connection out once; a second Wait returns null.
-            ServerSideConnection conn = Interlocked.Exchange(ref mConnection, null) as ServerSideConnection;
-            return conn;
+            return Interlocked.Exchange(ref mConnection, null) as ServerSideConnection;
         }
 
         /// <summary>

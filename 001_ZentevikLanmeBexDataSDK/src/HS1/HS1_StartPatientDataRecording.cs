@@ -74,8 +74,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                 RecordHeader header = new RecordHeader(buf, ref offset);
                 if (header.OpCode == CdrSystemEventType.CDR_EVENT_START_PATIENT_DATA_RECORDING)
                 {
-                    HS1_StartPatientDataRecording e = new HS1_StartPatientDataRecording(buf, offset);
-                    return e;
+                    return new HS1_StartPatientDataRecording(buf, offset);
                 }
                 // Skipping DataSize moves to the next header. A record whose data runs past endPos
                 // ends the loop.

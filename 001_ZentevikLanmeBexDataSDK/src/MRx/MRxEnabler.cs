@@ -22,8 +22,7 @@ namespace Zentevik.LanmeBex.DataSDK.MRx
 		{
 			try
 			{
-				IIncidentCase new_case = new MRxIncidentCase(hic_file);
-				return new_case;
+				return new MRxIncidentCase(hic_file);
 			}
 			catch (UncongenialException)
 			{

@@ -17,8 +17,7 @@ namespace Zentevik.LanmeBex.DataSDK.Solo
 		{
 			try
 			{
-				IIncidentCase retval = new SoloIncidentCase(hic_file);
-				return retval;
+				return new SoloIncidentCase(hic_file);
 			}
 			catch (UncongenialException)
 			{

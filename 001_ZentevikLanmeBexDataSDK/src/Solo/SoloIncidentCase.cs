@@ -33,9 +33,7 @@ namespace Zentevik.LanmeBex.DataSDK.Solo
 		/// </summary>
 		public override IncidentCase IntelligentClone()
 		{
-			SoloIncidentCase retval = new SoloIncidentCase(this);
-
-			return retval;
+			return new SoloIncidentCase(this);
 		}
 	}
 }

@@ -130,8 +130,7 @@ namespace Zentevik.LanmeBex.DataSDK.XL
                             hic_writer.Create(members);
 
                             //create the index file,
-                            string path_name = "index.s00";
-                            using (Stream s = hic_writer.Add(path_name))
+                            using (Stream s = hic_writer.Add(SCPLiteIndex.MemberName))
                             {
                                 index.Serialize(s);
                             }

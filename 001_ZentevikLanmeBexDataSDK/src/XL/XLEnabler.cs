@@ -20,8 +20,7 @@ namespace Zentevik.LanmeBex.DataSDK.XL
         {
             try
             {
-                IIncidentCase c = new XLIncidentCase(hic_file);
-                return c;
+                return new XLIncidentCase(hic_file);
             }
             catch (UncongenialException)
             {

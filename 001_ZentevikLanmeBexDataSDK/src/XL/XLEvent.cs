@@ -94,11 +94,10 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 					byte sos_data_type;
 					short sos_ecg_channel; 
 					int sos_sample_position;   // in bytes
-					// Value positions are passed to GetValueAt as indexes within the record; the
-					// returned index is not used.
-					int index = evb.GetValueAt(1, out sos_data_type);
-					index = evb.GetValueAt(2, out sos_ecg_channel);
-					index = evb.GetValueAt(4, out sos_sample_position);
+					// Value positions are passed to GetValueAt as indexes within the record.
+					evb.GetValueAt(1, out sos_data_type);
+					evb.GetValueAt(2, out sos_ecg_channel);
+					evb.GetValueAt(4, out sos_sample_position);
 					switch (sos_data_type)
 					{
 						case 0: // derived ECG ; ecg_channel contains type
@@ -128,12 +127,12 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 					short impedance;
 					byte events_close; // 0 - should break off a segment
 
-					int index = evb.GetValueAt(1, out delivered);
-					index = evb.GetValueAt(2, out pulse_count);
+					evb.GetValueAt(1, out delivered);
+					evb.GetValueAt(2, out pulse_count);
 
-					index = evb.GetValueAt(5, out energy);
-					index = evb.GetValueAt(7, out impedance);
-					index = evb.GetValueAt(11, out events_close);
+					evb.GetValueAt(5, out energy);
+					evb.GetValueAt(7, out impedance);
+					evb.GetValueAt(11, out events_close);
 					// The shock is flagged with delivered == 0, which by the field note above is
 					// the transtelephonic case.
 					ev = new ShockEvent(EvLut.lookup(evb.EventId), pulse_count, 
@@ -155,9 +154,9 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 					short pacing_rate;
 					short pacing_current;
 
-					int index = evb.GetValueAt(1, out demand_fixed);
-					index = evb.GetValueAt(3, out pacing_rate);
-					index = evb.GetValueAt(5, out pacing_current);
+					evb.GetValueAt(1, out demand_fixed);
+					evb.GetValueAt(3, out pacing_rate);
+					evb.GetValueAt(5, out pacing_current);
 
 					// Protocol type 0 means demand pacing and 1 means fixed.
 					ev = new PacerActiveEvent(EvLut.lookup(evb.EventId), demand_fixed == 0, 
@@ -226,9 +225,9 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 			case 17: //13	RateAlarmZone //2	13, AMI	// heart rate alarm
 				{
 					short hr, hi_limit, low_limit;
-					int index = evb.GetValueAt(1, out hr);
-					index = evb.GetValueAt(3, out low_limit);
-					index = evb.GetValueAt(5, out hi_limit);
+					evb.GetValueAt(1, out hr);
+					evb.GetValueAt(3, out low_limit);
+					evb.GetValueAt(5, out hi_limit);
 					// The alarm is taken as high when the rate is at or above the high limit;
 					// every other rate is reported as a low alarm.
 					bool hi = hr >= hi_limit;
@@ -274,7 +273,7 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 			case 19: // E_Charging
 				{
 					short energy;
-					int index = evb.GetValueAt(2, out energy);
+					evb.GetValueAt(2, out energy);
 					ev = new ChargeEvent(EvLut.lookup(evb.EventId), new Measurement(energy, MeasurementUnit.joules, MeasurementType.energy));
 				} break;
 			case 20://C_Charged, //20, // device is charged
@@ -284,7 +283,7 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 //				4-7		L	mSec	Time stamp
 //				8-9		N	J		Charge level
 					short charge_level;
-					int index = evb.GetValueAt(1, out charge_level);
+					evb.GetValueAt(1, out charge_level);
 					ev = new ChargeEvent(EvLut.lookup(evb.EventId), new Measurement(charge_level, MeasurementUnit.joules, MeasurementType.energy));
 				} break;
 			case 21: //MarkEvent //21,
@@ -312,7 +311,7 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 //					4-7		L	mSec	Time stamp
 //					8		N			Powercycle type
 
-					int index = evb.GetValueAt(1, out data);
+					evb.GetValueAt(1, out data);
 					// Power cycle and mode switch types depend on the data byte as well as the
 					// event id; an unmatched pair becomes an UnknownEvent.
 					MonitorEventType power_cycle_type = EvLut.lookup(evb.EventId, data);
@@ -331,7 +330,7 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 					// mode switch event
 					byte data;
 
-					int index = evb.GetValueAt(1, out data);
+					evb.GetValueAt(1, out data);
 					MonitorEventType mode_switch_type = EvLut.lookup(evb.EventId, data);
 					if (mode_switch_type == MonitorEventType.unknown)
 					{
@@ -361,7 +360,7 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 //					Bit 0: lead has been changed.
 //					Bit 1-15: reserved.
 					short new_lead;
-					int index = evb.GetValueAt(1, out new_lead);
+					evb.GetValueAt(1, out new_lead);
 					ev = new LeadChangeEvent(new_lead);
 				} break;
 			case 33: //DefibReady //33, // A_DefibReady // defibrillator ready

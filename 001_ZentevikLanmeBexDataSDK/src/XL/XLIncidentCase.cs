@@ -184,8 +184,7 @@ namespace Zentevik.LanmeBex.DataSDK.XL
         #region override
         public override IncidentCase IntelligentClone()
         {
-            XLIncidentCase c = new XLIncidentCase(this);
-            return c;
+            return new XLIncidentCase(this);
         }
         #endregion // override
     } // class XLIncidentCase
