@@ -32,10 +32,7 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
         internal readonly float TopMargin_mm = 2.0f;
         internal readonly float RightMargin_mm = 2.0f;
         internal readonly float LeftMargin_mm = 2.0f;
-        /// <summary>
-        /// Spelled as it is; internal callers refer to this name.
-        /// </summary>
-        internal readonly float BottonMargin_mm = 2.0f;
+        internal readonly float BottomMargin_mm = 2.0f;
         internal readonly float InterStripSpace_mm = 5.0f;
         internal readonly float LeftLabelWidth_mm = 10.0f;
         internal readonly float BottomLabelHeight_mm = 4.0f;

@@ -54,7 +54,7 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
             while (start < range.EndMsec);
 
             mSize_mm = new SizeF(left + width + mLayoutMode.RightMargin_mm,
-                top - mLayoutMode.InterStripSpace_mm + mLayoutMode.BottonMargin_mm);
+                top - mLayoutMode.InterStripSpace_mm + mLayoutMode.BottomMargin_mm);
         }
 
         /// <summary>

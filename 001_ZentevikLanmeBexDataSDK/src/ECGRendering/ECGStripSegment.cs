@@ -710,10 +710,10 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
                     // sample; y is multiplied by LSBUnit / MvPerMM.
                     gc.ScaleTransform(1000F / (data_segment_rate_hz * MsecPerMM), ((float)ds.LSBUnit) / MvPerMM, MatrixOrder.Prepend);
 
-                    Int32[] qtrs;
+                    Int32[] samples;
                     // GetData returns the number of samples it actually delivered, which can be
                     // fewer than requested at the end of a segment.
-                    e = ds.GetData(s, e, out qtrs);
+                    e = ds.GetData(s, e, out samples);
                     if (e > 0)
                     {
                         Point[] points;
@@ -724,8 +724,8 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
                             e = 2;
                             points = new[]
                             {
-                                new Point(0, qtrs[0]),
-                                new Point(1, qtrs[0])
+                                new Point(0, samples[0]),
+                                new Point(1, samples[0])
                             };
                         }
                         else
@@ -733,7 +733,7 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
                             points = new Point[e];
                             for (int i = 0; i < e; i++)
                             {
-                                points[i] = new Point(i, qtrs[i]);
+                                points[i] = new Point(i, samples[i]);
                             }
                         }
 

@@ -104,11 +104,11 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 			ECGDataSegmentCollection list = new ECGDataSegmentCollection();
 			// Running offsets into the impedance data; each advances by whole 512-byte blocks for
 			// every segment it is used for.
-			int z_realData_offset = 0;
-			int z_imagData_offset = 0;
+			int z_data_offset = 0;
+			int cmc_data_offset = 0;
 
-			MonitorEventCollection ss = Events.Select( new Predicate<IMonitorEvent>( IsECGStartEvent));
-			foreach (FR2StartECGEvent start_ev in ss)
+			MonitorEventCollection ecg_starts = Events.Select( new Predicate<IMonitorEvent>( IsECGStartEvent));
+			foreach (FR2StartECGEvent start_ev in ecg_starts)
 			{
 				int t1 = start_ev.Milliseconds;
 				// The "definite" flag is not needed for ECG, only for audio.
@@ -153,13 +153,13 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 				{
 					int imp_n_samples = ECGDataSegment.SampleDelta( t2 - t1 + 1, FR2CMCDataSegment.SamplingRate);
 
-					FR2CMCDataSegment cmc_seg = new FR2CMCDataSegment( this, list.Count, t1, imp_n_samples, z_imagData_offset);
+					FR2CMCDataSegment cmc_seg = new FR2CMCDataSegment( this, list.Count, t1, imp_n_samples, cmc_data_offset);
 					list.Add( cmc_seg);
 
 					// Two bytes per sample, rounded up to whole 512-byte blocks; for example 300
 					// samples give 600 bytes, so 2 blocks and a 1,024-byte advance.
 					int cmc_n_blocks = (imp_n_samples * 2 + 511) / 512;
-					z_imagData_offset += 512 * cmc_n_blocks;
+					cmc_data_offset += 512 * cmc_n_blocks;
 				}
 				catch (Exception e)
 				{
@@ -171,16 +171,16 @@ namespace Zentevik.LanmeBex.DataSDK.FR2
 					int z_n_samples = ECGDataSegment.SampleDelta( t2 - t1 + 1, FR2ZDataSegment.SamplingRate);
 
 					// create seg
-					FR2ZrealDataSegment zr_seg = new FR2ZrealDataSegment( this, list.Count, t1, z_n_samples, z_realData_offset);
+					FR2ZrealDataSegment zr_seg = new FR2ZrealDataSegment( this, list.Count, t1, z_n_samples, z_data_offset);
 					// The real and imaginary segments share one offset because the samples are
 					// interleaved.
-					FR2ZimagDataSegment zi_seg = new FR2ZimagDataSegment( this, list.Count + 1, t1, z_n_samples, z_realData_offset);
+					FR2ZimagDataSegment zi_seg = new FR2ZimagDataSegment( this, list.Count + 1, t1, z_n_samples, z_data_offset);
 					list.Add( zr_seg);
 					list.Add( zi_seg);
 
 					// advance data offset by a whole block 
 					int n_blocks = (z_n_samples * 2 * 2 + 511) / 512;
-					z_realData_offset += 512 * n_blocks;
+					z_data_offset += 512 * n_blocks;
 				}
 				catch (Exception e)
 				{

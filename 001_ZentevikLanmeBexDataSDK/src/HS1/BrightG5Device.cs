@@ -21,14 +21,14 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
         /// </summary>
         public CommErrorCode GetDeviceConfiguration(out G5Configuration config_data)
         {
-            HS1ConfigurationBase b;
-            CommErrorCode ret_val = GetConfigurationFromDevice(out b);
+            HS1ConfigurationBase config;
+            CommErrorCode ret_val = GetConfigurationFromDevice(out config);
             if( ret_val == CommErrorCode.SUCCESS)
             {
                 // The "as" cast yields null, not an exception, when the device returned a
                 // configuration that is not a G5Configuration, so SUCCESS can still come with a
                 // null config_data.
-                config_data = b as G5Configuration;
+                config_data = config as G5Configuration;
             }
             else
             {

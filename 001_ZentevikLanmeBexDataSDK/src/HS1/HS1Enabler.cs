@@ -190,10 +190,10 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                                 // A patient file with a same-named ".pud" companion becomes the
                                 // newer COD candidate; without one it falls back to the plain
                                 // candidate.
-                                string d22_file_name = Common.IoUtil.ReplaceFileExtension(FI.FullName, ".pud");
-                                if (File.Exists(d22_file_name))
+                                string pud_file_name = Common.IoUtil.ReplaceFileExtension(FI.FullName, ".pud");
+                                if (File.Exists(pud_file_name))
                                 {
-                                    cc = HS1CaseCandidateCod.CreateInstance(FI.FullName, d22_file_name, this);
+                                    cc = HS1CaseCandidateCod.CreateInstance(FI.FullName, pud_file_name, this);
                                 }
                                 else
                                 {
@@ -212,18 +212,18 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                         FileInfo[] service_files = dir.GetFiles("*.d20");
                         foreach (FileInfo fi in service_files)
                         {
-                            String patientFileName = fi.Name;
-                            String serviceFileName = Path.ChangeExtension(patientFileName, ".ecz");
+                            String historyFileName = fi.Name;
+                            String eczFileName = Path.ChangeExtension(historyFileName, ".ecz");
                             // Event histories are only split when a same-named ".ecz" file sits in
                             // the same folder; a lone ".d20" is ignored.
-                            FileInfo[] eczFiles = dir.GetFiles(serviceFileName);
+                            FileInfo[] eczFiles = dir.GetFiles(eczFileName);
 
                             // we can find event cases only if there is a counterpart ecz.
                             if (eczFiles.Length != 0)
                             {
-                                using (FileStream pdoStream = new FileStream(fi.FullName, FileMode.Open, FileAccess.Read))
+                                using (FileStream historyStream = new FileStream(fi.FullName, FileMode.Open, FileAccess.Read))
                                 {
-                                    DeviceEventHistoryFile pdoFile = new DeviceEventHistoryFile(pdoStream);
+                                    DeviceEventHistoryFile historyFile = new DeviceEventHistoryFile(historyStream);
 
                                     using (FileStream eczStream = new FileStream(eczFiles[0].FullName, FileMode.Open, FileAccess.Read))
                                     {
@@ -231,7 +231,7 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
 
                                         // Only the PatientUse entries of the split are kept, each
                                         // tagged with the ".d20" file's folder and name.
-                                        CaseCandidateCollection caseCandidates = pdoFile.DivideUsage(eczFile);
+                                        CaseCandidateCollection caseCandidates = historyFile.DivideUsage(eczFile);
                                         for (int index = 0; index < caseCandidates.Count; index++)
                                         {
                                             PatientUse patient = caseCandidates[index] as PatientUse;

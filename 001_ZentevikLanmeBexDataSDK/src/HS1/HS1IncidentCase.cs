@@ -140,11 +140,11 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                     HS1CMCDataSegment cmcSeg = new HS1CMCDataSegment(this, coll.Count + 1);
                     coll.Add(cmcSeg);
 
-                    String ecg_file = GetDataFilename("d07");
-                    if (ecg_file != null)
+                    String z_file = GetDataFilename("d07");
+                    if (z_file != null)
                     {
                         ZDataFile dataFile = null;
-                        using (Stream is_data = SubDataStream(ecg_file))
+                        using (Stream is_data = SubDataStream(z_file))
                         {
                             dataFile = new ZDataFile(is_data);
                         }
@@ -348,11 +348,11 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
                     HS1CMCDataSegmentCod cmcSeg = new HS1CMCDataSegmentCod(this, coll.Count + 1);
                     coll.Add(cmcSeg);
 
-                    String ecg_file = GetDataFilename("d07");
-                    if (ecg_file != null)
+                    String z_file = GetDataFilename("d07");
+                    if (z_file != null)
                     {
                         CodLeadDataFile dataFile = null;
-                        using (Stream is_data = SubDataStream(ecg_file))
+                        using (Stream is_data = SubDataStream(z_file))
                         {
                             dataFile = new CodLeadDataFile(is_data);
                         }

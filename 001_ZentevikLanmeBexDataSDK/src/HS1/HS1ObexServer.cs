@@ -273,9 +273,9 @@ namespace Zentevik.LanmeBex.DataSDK.HS1 {
         /// <summary>
         /// Each connection gets its own thread, so a slow peer cannot hold up other replies.
         /// </summary>
-        private void OnConnected(ObexAsyncListener listener, ServerSideConnection obex_server) {
-            Object peer = obex_server.Transport;
-            HalfConnection half_conn = new HalfConnection(obex_server);
+        private void OnConnected(ObexAsyncListener listener, ServerSideConnection conn) {
+            Object peer = conn.Transport;
+            HalfConnection half_conn = new HalfConnection(conn);
             Thread half_conn_thread = new Thread(new ThreadStart(half_conn.Start));
             half_conn_thread.Start();
             TraceLog.LogVerbose("Started new thread to handle connection {0}", peer);

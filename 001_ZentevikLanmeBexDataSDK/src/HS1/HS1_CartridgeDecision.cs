@@ -44,11 +44,11 @@ namespace Zentevik.LanmeBex.DataSDK.HS1
             CheckDataLength(4, ev_data);
             EventName = DecodeEventName(ev_data);
             int offset = 2;
-            ushort tmp = BigEndian.ToUInt16(ev_data, ref offset);
-            Cartridge = (CartridgeType)tmp;
+            ushort cartridge_code = BigEndian.ToUInt16(ev_data, ref offset);
+            Cartridge = (CartridgeType)cartridge_code;
             // A cartridge code of 0 is read as the lid being open. The code is also cast to
             // CartridgeType, and that cast still falls through to the invalid case below.
-            IsLidOpen = tmp == 0;
+            IsLidOpen = cartridge_code == 0;
             // The adult and pediatric lists decide validity. Any code not listed, including 0 when
             // the lid is open, is invalid and not pediatric.
             switch (Cartridge)

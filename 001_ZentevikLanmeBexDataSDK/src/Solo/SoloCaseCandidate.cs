@@ -25,13 +25,13 @@ namespace Zentevik.LanmeBex.DataSDK.Solo
 		/// </summary>
 		internal static SoloCaseCandidate CreateInstance(string path, ICaseLoader case_loader)
         {
-            String f = System.IO.Path.Combine(path, ErXmlDevice.ErXmlDeviceCaseCandidate.mIndexFileName);
-            if (System.IO.File.Exists(f))
+            String index_file = System.IO.Path.Combine(path, ErXmlDevice.ErXmlDeviceCaseCandidate.mIndexFileName);
+            if (System.IO.File.Exists(index_file))
             {
                 try
                 {
                     using (System.IO.FileStream s =
-                            		new System.IO.FileStream(f,
+                            		new System.IO.FileStream(index_file,
                                     		System.IO.FileMode.Open,
                                     		System.IO.FileAccess.Read))
                     {
@@ -40,7 +40,7 @@ namespace Zentevik.LanmeBex.DataSDK.Solo
                 }
                 catch (Exception exptn)
                 {
-                    TraceLog.LogError("Error open/process the index file {0}, exception: {1}", f, exptn);
+                    TraceLog.LogError("Error open/process the index file {0}, exception: {1}", index_file, exptn);
                 }
             }
 

@@ -232,7 +232,7 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 					// every other rate is reported as a low alarm.
 					bool hi = hr >= hi_limit;
 					Measurement limit = null;
-					Measurement low_mes = null;
+					Measurement other_limit = null;
 					// get the limit the hr was this limt violates, 
 					// an alarm will not occur if we know the hr value cannot violste the low limit
 					if (hi)
@@ -240,14 +240,14 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 						limit = new Measurement(hi_limit, MeasurementUnit.bpm, MeasurementType.hrHiLimit);
 						// The limit not violated is still attached so both bounds are kept with
 						// the event.
-						low_mes =  new Measurement(low_limit, MeasurementUnit.bpm, MeasurementType.hrLowLimit);
+						other_limit =  new Measurement(low_limit, MeasurementUnit.bpm, MeasurementType.hrLowLimit);
 					}
 					else
 					{
 						limit = new Measurement(low_limit, MeasurementUnit.bpm, MeasurementType.hrLowLimit);
-						low_mes =  new Measurement(hi_limit, MeasurementUnit.bpm, MeasurementType.hrHiLimit);
+						other_limit =  new Measurement(hi_limit, MeasurementUnit.bpm, MeasurementType.hrHiLimit);
 					}
-					ev = new SCPLiteHeartRateAlarmEvent(new HeartRate(hr, MeasurementUnit.bpm), limit, hi,	low_mes);
+					ev = new SCPLiteHeartRateAlarmEvent(new HeartRate(hr, MeasurementUnit.bpm), limit, hi,	other_limit);
 					if (hi)
 					{
 						// The explicit event type set here is replaced later, when the general

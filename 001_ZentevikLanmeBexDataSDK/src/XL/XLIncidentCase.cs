@@ -164,11 +164,11 @@ namespace Zentevik.LanmeBex.DataSDK.XL
                 }
                 if(pci_event != null)
                 { // get the delta, this assumes that we get our pci_event from index - 1
-                    int ecg_index = pci_event.SampleIndex;
+                    int pci_index = pci_event.SampleIndex;
                     int sos_index = sos_event.SampleIndex;
                     // Example: PCI start at sample 1200 and ECG start at 1000 give a delta of 200
                     // added to the ECG start.
-                    delta_sample_index = ecg_index - sos_index;
+                    delta_sample_index = pci_index - sos_index;
                     TraceLog.LogVerbose("ECG sample index delta = {0} at {1}ms", delta_sample_index, sos_event.Milliseconds);
                 }
                 StartOfSegmentEvent sos = sos_event as StartOfSegmentEvent;
