@@ -68,8 +68,8 @@ namespace Zentevik.LanmeBex.DataSDK.ECGRendering
         /// </summary>
         private Pen MajorGridLinePen { get { return new Pen(gridColor, 0.5F); }}
         private Pen MinorGridLinePen { get { return new Pen(gridColor, 0.2F); }}
-        private Brush LabelBrush { get { return new SolidBrush(Color.Black); }}
-        private Brush LeadIdBrush { get { return new SolidBrush(Color.FromArgb(unchecked((int)0x80808080))); }}
+        private Brush LabelBrush { get { return new SolidBrush(labelColor); }}
+        private Brush LeadIdBrush { get { return new SolidBrush(leadColor); }}
         private Pen EventPen { get { return new Pen(eventColor, 0.2F) { DashStyle = DashStyle.Dash }; } }
         private Pen DataPen { get { return new Pen(mNoColor ? dataColorBW : dataColor, 0.2F); } }
         #endregion

@@ -26,8 +26,6 @@ namespace Zentevik.LanmeBex.DataSDK.ErXml
 			IErXmlFileSet fileset = new ErXmlFolder(folder);
 
 			IDeviceInfo device_info = incident_case.DeviceInfo;
-			// Versions and language are known to DeviceInfo only.
-			DeviceInfo versions = device_info as DeviceInfo ?? new DeviceInfo();
 			Write(fileset, IndexFileName, new deviceData
 				{
 					deviceInfo = new deviceDataDeviceInfo
@@ -35,9 +33,9 @@ namespace Zentevik.LanmeBex.DataSDK.ErXml
 							deviceName = device_info.DeviceName,
 							model = device_info.Model,
 							serialNumber = device_info.SerialNumber,
-							hardwareVersion = versions.HardwareVersion,
-							softwareVersion = versions.SoftwareVersion,
-							language = versions.Language
+							hardwareVersion = device_info.HardwareVersion,
+							softwareVersion = device_info.SoftwareVersion,
+							language = device_info.Language
 						},
 					use = new deviceDataUse
 						{

@@ -7,7 +7,6 @@ namespace Zentevik.LanmeBex.DataSDK.XL
 	using Zentevik.LanmeBex.DataSDK.Impl;
 
 	using Zentevik.LanmeBex.DataSDK.Hic;
-	using Zentevik.LanmeBex.DataSDK.Impl;
 
 	/// <summary>
 	/// caseid and path info of a candidate case that follows SCPLite data format. 
