@@ -11,7 +11,7 @@ using Zentevik.LanmeBex.DataSDK.HS1;
 namespace LanmeBexExample
 {
 	/// <summary>
-	/// The SDK's one short example: each command is one job a caller of the library runs.
+	/// The SDK's one short example: each command calls the library as a program that uses it does.
 	/// </summary>
 	internal static class Program
 	{

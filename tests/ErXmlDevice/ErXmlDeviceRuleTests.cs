@@ -11,8 +11,8 @@ using Zentevik.LanmeBex.DataSDK.Solo;
 namespace Zentevik.LanmeBex.DataSDK.Tests.ErXmlDevice
 {
 	/// <summary>
-	/// The rules the ErXml device jobs rest on: event classes by type, vital signs to trends, the
-	/// 12-lead files packed, recordings of other devices refused.
+	/// The rules that opening MRx and Solo recordings rests on: event classes by type, vital signs to
+	/// trends, the 12-lead files packed, recordings of other devices refused.
 	/// </summary>
 	public class ErXmlDeviceRuleTests : ErXmlFiles
 	{

@@ -9,7 +9,8 @@ using static Zentevik.LanmeBex.DataSDK.Tests.HS1.HS1Files;
 namespace Zentevik.LanmeBex.DataSDK.Tests.HS1
 {
 	/// <summary>
-	/// The rules the HS1 jobs rest on: record layouts, times, energies and the device family.
+	/// The rules that finding, importing and opening HS1 recordings rest on: record layouts, times,
+	/// energies and the device family.
 	/// </summary>
 	public class HS1RuleTests
 	{
